@@ -1,0 +1,6 @@
+public class ConStr
+{
+
+    //空场景
+    public const string EMPTYSCENE = "ScenesCut";
+}
