@@ -2,7 +2,6 @@ using UnityEngine;
 using Amblyopia;
 using Scripts.Home.Account;
 using System.Collections.Generic;
-using Zallaro;
 using DG.Tweening;
 
 /// <summary>

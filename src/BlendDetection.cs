@@ -2,8 +2,6 @@ using Amblyopia;
 using DG.Tweening;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.Android;
-using UnityEngine.Networking;
 using UnityEngine.UI;
 
 public class BlendDetection : MonoBehaviour

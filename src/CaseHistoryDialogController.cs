@@ -1,7 +1,6 @@
 using UnityEngine;
 using Amblyopia;
 using System.Collections.Generic;
-using Zallaro;
 
 /// <summary>
 /// 病历对话框控制器类

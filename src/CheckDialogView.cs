@@ -1,11 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using Xml;
 using Scripts.Entity;
-using Scripts.Event;
-using Scripts.GyroscopeData;
-using Scripts.Manager;
 
 /// <summary>
 /// Dialog view that finds its child controls by fixed hierarchy paths, so renaming or moving a

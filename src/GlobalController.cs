@@ -51,6 +51,7 @@ public class GlobalController : MonoBehaviour
 
     public OpenIdData IsHaveOpenId;
     public MsgInfo msgInfo;
+    public DailyTaskOptions DailyTaskOptions = new DailyTaskOptions();
 
     public int CurrrentDirc{
         get

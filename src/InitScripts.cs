@@ -11,20 +11,20 @@ using UnityEngine.Events;
 using System;
 using ILRuntime.CLR.TypeSystem;
 
-public class InitScripts : MonoBehaviour
+public class StartWithILRuntime : MonoBehaviour
 {
-    static InitScripts instance;
+    static StartWithILRuntime instance;
     MemoryStream fs;
     MemoryStream p;
     string dllPath;
     ILRuntime.Runtime.Enviorment.AppDomain appdomain;
 
-    public static InitScripts Instance { get => instance; }
+    public static StartWithILRuntime Instance { get => instance; }
     private void Start()
     {
         instance = this;
 
-        dllPath = "http://192.168.0.112/StreamingAssets";
+        dllPath = VersionConfig.Config.HotFixUrl + "StreamingAssets";
         StartCoroutine(LoadHotFixAssembly());
     }
 
@@ -80,6 +80,11 @@ public class InitScripts : MonoBehaviour
         object obj = appdomain.Instantiate("HotFix.Insects.InitComponent_Insects", null);
 
         appdomain.Invoke("HotFix.Insects.InitComponent_Insects", "Init", obj);
+    }
+
+    public void OnGameCheck(int typeid)
+    {
+        appdomain.Invoke("HotFix.Insects.InitComponent_Insects", "OnGameCheck", null, typeid);
     }
 
 

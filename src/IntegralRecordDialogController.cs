@@ -4,7 +4,6 @@ using Amblyopia;
 using Scripts.Entity;
 using Scripts.Home.Account;
 using System.Collections.Generic;
-using Zallaro;
 using DG.Tweening;
 
 /// <summary>

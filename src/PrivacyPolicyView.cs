@@ -1,6 +1,3 @@
-using OpenCVForUnity.CoreModule;
-using OpenCVForUnity.ImgprocModule;
-using OpenCVForUnity.UnityUtils;
 using UnityEngine;
 using UnityEngine.UI;
 

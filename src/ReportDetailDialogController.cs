@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Amblyopia;
 using Scripts.Entity;
 using Scripts.Home.Check;
-using Scripts.Network;
+using Scripts.NetWork;
 using UnityEngine;
 using UnityEngine.UI;
 

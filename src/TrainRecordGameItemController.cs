@@ -1,3 +1,4 @@
+using Amblyopia;
 using Scripts.Entity;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,3 +1,4 @@
+using Amblyopia;
 using Scripts.Entity;
 using System.Collections.Generic;
 using UnityEngine;
@@ -5,7 +6,6 @@ using UnityEngine.UI;
 using Scripts.Home.Check;
 using DG.Tweening;
 using UnityEngine.SceneManagement;
-using Scripts.Universal;
 
 /// <summary>
 /// Controller for one expandable training session row; children load lazily on first expand.

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
-using AppUpdateData;
 public class UpdateTxtData : MonoBehaviour
 {
     public string UrlPath = "http://download.example/Amblyopia/UpdateContext/UpdateData.txt";

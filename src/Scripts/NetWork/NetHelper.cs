@@ -4,6 +4,7 @@ using UnityEngine;
 using Custom;
 using Newtonsoft.Json;
 using Amblyopia;
+using Scripts.Home.UserProfile;
 
 namespace Scripts.NetWork
 {

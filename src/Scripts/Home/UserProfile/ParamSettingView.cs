@@ -1,5 +1,4 @@
 using Amblyopia;
-using Scripts.Utils;
 using Scripts.Entity;
 using DG.Tweening;
 using UnityEngine;

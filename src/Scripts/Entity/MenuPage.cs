@@ -1,0 +1,7 @@
+namespace Scripts.Entity
+{
+    public enum MenuPage
+    {
+        HomePage = 0,
+    }
+}

@@ -1,0 +1,9 @@
+namespace Scripts.Entity
+{
+    public enum PetLevel
+    {
+        Bronze,
+        Yellow,
+        Silver,
+    }
+}

@@ -1,0 +1,9 @@
+namespace Scripts.Entity
+{
+    public enum TrainDirection
+    {
+        Left = 0,
+        Middle = 1,
+        Right = 2,
+    }
+}

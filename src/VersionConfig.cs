@@ -1,0 +1,26 @@
+using Newtonsoft.Json;
+using UnityEngine;
+
+/// <summary>
+/// Server address and hot-fix URL, read once from Resources/Config/VersionConfig.json.
+/// </summary>
+public class VersionConfig
+{
+    private static VersionConfig config;
+
+    public string Host { get; set; }
+    public int Port { get; set; }
+    public string HotFixUrl { get; set; }
+
+    public static VersionConfig Config
+    {
+        get
+        {
+            if (config == null)
+            {
+                config = JsonConvert.DeserializeObject<VersionConfig>(Resources.Load<TextAsset>("Config/VersionConfig").text);
+            }
+            return config;
+        }
+    }
+}
