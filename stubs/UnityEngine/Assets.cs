@@ -37,8 +37,6 @@ namespace UnityEngine
             pixels = new Color[width * height];
         }
         public void SetPixels(Color[] colors) => colors.CopyTo(pixels, 0);
-        public Color[] GetPixels() => (Color[])pixels.Clone();
-        public Color GetPixel(int x, int y) => pixels[y * width + x];
         public void Apply() { }
 
         // There is no renderer: the screen is black.

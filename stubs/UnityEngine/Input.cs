@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Input and KeyCode: holds what the player pressed, for one frame (not the real engine).
+// Stand-in for Unity's UnityEngine.Input, KeyCode and Cursor: holds what the player pressed, for one frame (not the real engine).
 using System.Collections.Generic;
 
 namespace UnityEngine
