@@ -5,11 +5,12 @@ using Scripts.Entity;
 using Scripts.NetWork;
 using Scripts.Recharge;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 
 /// <summary>
-/// The start object: brings up the shared "Common" object, logs in with the given account and opens the
-/// home once the server accepts the login.
+/// The start object: brings up the shared "Common" object, asks for the privacy consent unless the data folder
+/// holds an authorized one, logs in with the given account and opens the home once the server accepts the login.
 /// </summary>
 public class AppStart : MonoBehaviour
 {
@@ -24,13 +25,30 @@ public class AppStart : MonoBehaviour
         GameObject common = Instantiate(Resources.Load<GameObject>("Common"));
         common.name = "Common";
         common.SetActive(true);
+        Instantiate(Resources.Load<GameObject>("CanvasScreenshot")).name = "CanvasScreenshot";
         netActions = new List<NetAction>()
         {
             { new NetAction(20002,OnLogin) },//登录成功
             { new NetAction(20003,OnLoginFailed) },//登录失败
         };
         NetHelper.Instance.RegisterCallBacks(netActions);
-        NetHelper.Instance.ConnectAndLogin(Account, Password);
+        string privacyPath = GlobalController.Instance.BaseDataPath + "PrivacyData.json";
+        if (File.Exists(privacyPath) && JsonConvert.DeserializeObject<PrivacyData>(File.ReadAllText(privacyPath)).Authorized)
+        {
+            NetHelper.Instance.ConnectAndLogin(Account, Password);
+            return;
+        }
+        Instantiate(Resources.Load<GameObject>("Prefabs/PrivacyPolicy/PrivacyPolicyDialog")).name = "PrivacyPolicyDialog";
+        PrivacyPolicyController.Instance.AuthorizationOfPrivacy((result) =>
+        {
+            if (result != PrivacyPolicyController.PrivacyEnum.Agree)
+            {
+                Application.Quit();
+                return;
+            }
+            File.WriteAllText(privacyPath, JsonConvert.SerializeObject(new PrivacyData(true)));
+            NetHelper.Instance.ConnectAndLogin(Account, Password);
+        });
     }
 
     private void OnLogin(string data)

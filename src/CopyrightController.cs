@@ -70,6 +70,11 @@ public class CopyrightController
     private void InitButtonClick()
     {
         this.copyrightView.closeButton.onClick.AddListener(this.OnClose);    
+        this.copyrightView.clinicToggle.onValueChanged.AddListener(isOn => { if (isOn) this.OnToggleValueChanged(UserProfileContentType.Clinic); });
+        this.copyrightView.personalInfoToggle.onValueChanged.AddListener(isOn => { if (isOn) this.OnToggleValueChanged(UserProfileContentType.PersonalInfo); });
+        this.copyrightView.editPasswordToggle.onValueChanged.AddListener(isOn => { if (isOn) this.OnToggleValueChanged(UserProfileContentType.EditPassword); });
+        this.copyrightView.paramSettingToggle.onValueChanged.AddListener(isOn => { if (isOn) this.OnToggleValueChanged(UserProfileContentType.ParamSetting); });
+        if (this.copyrightView.clinicToggle.isOn) this.OnToggleValueChanged(UserProfileContentType.Clinic);
     }
 
     // 最上面的页面切换按钮

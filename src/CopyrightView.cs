@@ -42,6 +42,11 @@ public class CopyrightView : DialogBaseView
     {
         this.Resize(); // 适配屏幕
         this.closeButton = this.transform.Find("Dialog/ScaleLayer/CloseButton").GetComponent<Button>();
+        this.clinicToggle = this.transform.Find("Dialog/ScaleLayer/Tabs/Clinic").GetComponent<Toggle>();
+        this.personalInfoToggle = this.transform.Find("Dialog/ScaleLayer/Tabs/PersonalInfo").GetComponent<Toggle>();
+        this.editPasswordToggle = this.transform.Find("Dialog/ScaleLayer/Tabs/EditPassword").GetComponent<Toggle>();
+        this.paramSettingToggle = this.transform.Find("Dialog/ScaleLayer/Tabs/ParamSetting").GetComponent<Toggle>();
+        this.mainContent = this.transform.Find("Dialog/ScaleLayer/MainContent").gameObject;
 
         this.content = this.transform.Find("Dialog/ScaleLayer/DialogContent/CureRecordContent/Viewport/Content");
        

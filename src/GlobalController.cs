@@ -39,6 +39,8 @@ public class GlobalController : MonoBehaviour
     public GaborData GameGaborInfo;
     public string GameGaborFilterInfo = string.Empty;
     public string GameGaborFilterArg = string.Empty;
+    public List<RankItem> RankList;
+    public RankItem UserRank;
 
     public int TargetTypeId = -1;
     public int TargetDirId = -1;
@@ -311,8 +313,11 @@ public class GlobalController : MonoBehaviour
 
     public string LimitChar(string input, int limit)
     {
-        int byteCountLength = Encoding.Default.GetBytes(input).Length.ToString().Length;
-        return "";
+        while (Encoding.Default.GetBytes(input).Length > limit)
+        {
+            input = input.Substring(0, input.Length - 1);
+        }
+        return input;
     }
 
     //=========================================FPS====================================================
@@ -363,7 +368,7 @@ public class GlobalController : MonoBehaviour
 
     public void SubmitTrainData(uint playtime, uint accuracy, uint score)
     {
-
+        NetHelper.Instance.SubmitTrainData(playtime, accuracy, score);
     }
 
     private float timePassed;

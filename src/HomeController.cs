@@ -203,7 +203,7 @@ public class HomeController
         }
         else
         {
-            if (stat.over_count <= 5)
+            if (stat.over_count <= 5 && stat.over_count > 0)
             {
                 Alert.Instance.ShowTip("您只剩下" + stat.over_count + "次训练，请及时去医院复查！", null);
                 AudioController.Instance.PlayAudio(AudioController.AudioType.HintAudio, (int)AudioController.HintAudioType.GuideLayOverCount);
@@ -703,6 +703,10 @@ public class HomeController
 
     public bool IsYesterday(uint lastTime)
     {
+        if (Tool.GetDateTimeWithSeconds(lastTime).Date != DateTime.Now.Date.AddDays(-1))
+        {
+            return false;
+        }
         if (DateTime.Now.Day == 1)
         {
             switch (DateTime.Now.Month)

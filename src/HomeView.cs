@@ -114,6 +114,9 @@ public class HomeView : BaseView
         dialogNode = transform.Find("DialogNode").gameObject;
         topLayerNode = transform.Find("TopLayerNode").gameObject;
         loadingNode = transform.Find("LoadingNode").gameObject;
+
+        // 场景里每日任务按钮的第一个点击事件：先激活对话框（OnEnable按当前训练列表生成条目），HomeController.OnDailyTask随后按路径找到它
+        dailyTask.GetComponent<Button>().onClick.AddListener(() => dialogNode.transform.Find("DailyTaskDialog").gameObject.SetActive(true));
     }
 
     public GameObject GetInstance(GameObject gameObject)

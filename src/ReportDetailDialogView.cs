@@ -98,7 +98,7 @@ public class ReportDetailDialogView : DialogBaseView
     }
 
     /// <summary>
-    /// 矫正情况、应戴眼镜情况："1"是，"0"否
+    /// 矫正情况、应戴眼镜情况："1"是，"0"否，其他值原样显示
     /// </summary>
     public string SetRefractiveStatus(string status)
     {
@@ -109,7 +109,7 @@ public class ReportDetailDialogView : DialogBaseView
             case "0":
                 return "否";
             default:
-                return "未填写";
+                return string.IsNullOrEmpty(status) ? "未填写" : status;
         }
     }
 

@@ -75,6 +75,7 @@ public class StereopsisImproveController
         Debug.Log("获取提高数据");
         stereopsisImproveView.LineChart.RemoveData();
         curPage = 1;
+        lastOperateFlag = OperateFlag.Previous;
         stereopsisImproveView.pageText.text = curPage.ToString() + "/" + Mathf.Ceil(CountNum / 10f);
         stereopsisImproveModel.SendLiTiShiList(curPage, 10);
     }

@@ -214,7 +214,7 @@ public class ViewReportDialogController
         GlobalController.Instance.ShowLoading("");
         // Decrements before the call, so the request asks for the new page; e.g. from page 3 it
         // asks for page 2.
-        this.viewReportDialogModel.SearchCheckReport(this.searchStartTime, this.searchEndTime, this.viewReportDialogView.userNameInputField.text, --this.curPage, 10);
+        this.viewReportDialogModel.SearchCheckReport(this.searchStartTime, this.searchEndTime, this.searchName, --this.curPage, 10);
         
     }
 
@@ -229,9 +229,7 @@ public class ViewReportDialogController
         }
         this.lastOperateFlag = OperateFlag.Next;
         GlobalController.Instance.ShowLoading("");
-        // Paging reads the name from the input field now, not the stored searchName, so editing
-        // the field between pages changes the filter.
-        this.viewReportDialogModel.SearchCheckReport(this.searchStartTime, this.searchEndTime, this.viewReportDialogView.userNameInputField.text, ++this.curPage, 10);
+        this.viewReportDialogModel.SearchCheckReport(this.searchStartTime, this.searchEndTime, this.searchName, ++this.curPage, 10);
     }
 
     private void LoadDateDropdown()

@@ -76,6 +76,7 @@ public class VisionImproveController
         visionImproveView.LineChart.RemoveData();
         // Each time the view is enabled, paging restarts at page 1.
         curPage = 1;
+        lastOperateFlag = OperateFlag.Previous;
         visionImproveView.pageText.text = curPage.ToString() + "/" + Mathf.Ceil(CountNum / 10.0f);
         visionImproveModel.SendEyeSightList(curPage, 10);
     }

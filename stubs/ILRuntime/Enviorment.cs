@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
+using System.Runtime.Loader;
 using ILRuntime.CLR.Method;
 using ILRuntime.CLR.TypeSystem;
 using ILRuntime.Mono.Cecil.Pdb;
@@ -37,10 +38,11 @@ namespace ILRuntime.Runtime.Enviorment
             return ms.ToArray();
         }
 
+        // Hot-fix types come from this domain's assemblies (each Assembly.Load(bytes) gets a context of its own), CLR types from the program's.
         public IType GetType(string fullName)
         {
             var t = hotFixAssemblies.Select(a => a.GetType(fullName)).FirstOrDefault(x => x != null)
-                ?? System.AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(fullName)).FirstOrDefault(x => x != null);
+                ?? AssemblyLoadContext.Default.Assemblies.Select(a => a.GetType(fullName)).FirstOrDefault(x => x != null);
             return t == null ? null : GetType(t);
         }
 

@@ -47,6 +47,12 @@ namespace OpenCVForUnity.CoreModule
             return n;
         }
 
+        public double[] get(int row, int col)
+        {
+            int cn = CvType.Channels(nType);
+            return new ArraySegment<double>(data, (row * nCols + col) * cn, cn).ToArray();
+        }
+
         public Mat clone()
         {
             var m = new Mat(nRows, nCols, nType);

@@ -15,12 +15,12 @@ public static class Program
         start.GetField("Password").SetValue(app, args.Length > 1 ? args[1] : "");
         Engine.RunUntilIdle();
         string line;
-        while ((line = Console.ReadLine()) != null)
+        while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
         {
             List<string> words = Split(line);
             if (words.Count == 0) continue;
             string cmd = words[0];
-            string rest = line.Trim().Substring(cmd.Length).Trim();
+            string rest = line.Trim().Substring(cmd.Length).Trim().Trim('"');
             if (cmd == "quit") break;
             try
             {
@@ -42,7 +42,7 @@ public static class Program
             case "click": Engine.Click(Target(rest)); break;
             case "type": Engine.Type(Target(words[1]), words.Count > 2 ? words[2] : ""); break;
             case "select": Engine.Select(Target(words[1]), int.Parse(words[2])); break;
-            case "key": Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest, true)); break;
+            case "key": foreach (string key in rest.Split('+')) Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), key.Trim(), true)); break;
             case "wait": Engine.RunSeconds(float.Parse(rest)); break;
             case "show": Console.Write(Engine.Show(rest.Length == 0 ? null : Target(rest))); break;
             default: Console.WriteLine("unknown command: " + cmd); break;

@@ -26,7 +26,7 @@
  SendEyeSightList(userid,page,count)             20060                  paged VisionImprove (from the exams), oldest first
  SendRongHeList(userid,page,count)               20061                  paged BlendImprove (converge = fucou)
  SendLiTiShiList(userid,page,count)              20062                  paged StereopsisImprove (stereopsis = stere)
- SendStartTrainReq(userid,..)                    20070                  {}; opens the day's train record (consumes one training)
+ SendStartTrainReq(userid,..)                    20070                  {}; opens the day's train record (consumes one training), stores the start (trainstarts)
  SendUsetraindetailUpdate(userid,..)             20071                  {}; plan playtime grows, record/type/game rows, rank
  SendUserTrainrecord(userid,start,end,page,n)    20072                  paged TrainRecord, newest first
  SendUserTrainRecordType(userid,ugar_id)         20073                  [TrainRecordType]
@@ -46,7 +46,8 @@
  SendUserDisplayArgReq(userid)                   20099                  GaborData
  SendTelCodeReq(userid,mobile)                   21312 (never 21311)    {"errorarg":1 other mobile / 2 no lifetime card}
  SendTelCodeVerifyReq(userid,code,codeid)        21322 (never 21321)    {"errorarg":1}
- Heart()                                         none
+ Heart()                                         none; answers the heartbeat (protocol 0, {}) that Heartbeat(c) sends
+ (any other request on a connection not logged in) 20000, code -13002   {}; the session is gone
 */
 using System;
 using System.Collections.Generic;
@@ -73,6 +74,7 @@ namespace SQ_Amblyopia_DLL
         readonly Dictionary<SQ_Amblyopia_API, string> logins = new Dictionary<SQ_Amblyopia_API, string>();
         readonly Dictionary<string, (string password, uint count)> cards = new Dictionary<string, (string, uint)>();
         JObject db;
+        int hearts;
 
         GameServer() => Reset();
 
@@ -96,7 +98,23 @@ namespace SQ_Amblyopia_DLL
         /// <summary>The stored account: profile, state, clinic, trains, msg, gabor, followrewarded.</summary>
         public JObject Account(string account) => Accounts.FirstOrDefault(x => (string)x["profile"]["szAccounts"] == account);
 
-        /// <summary>A stored table: games, doctors, exams, recharges, integrals, trainrecords, traintypes, traingames, ranks.</summary>
+        /// <summary>Sends the heartbeat to a connection; true when it answered with Heart.</summary>
+        public bool Heartbeat(SQ_Amblyopia_API c)
+        {
+            lock (gate)
+            {
+                hearts = 0;
+                if (connections.Contains(c)) Send(c, 0, new JObject());
+                return hearts > 0;
+            }
+        }
+
+        internal void Heart()
+        {
+            lock (gate) hearts++;
+        }
+
+        /// <summary>A stored table: games, doctors, exams, recharges, integrals, trainrecords, traintypes, traingames, ranks, trainstarts.</summary>
         public JArray Table(string name) => (JArray)(db[name] ??= new JArray());
 
         IEnumerable<JObject> Accounts => ((JArray)db["accounts"]).Cast<JObject>();
@@ -156,6 +174,11 @@ namespace SQ_Amblyopia_DLL
                         return;
                 }
 
+                if (!logins.ContainsKey(c))
+                {
+                    Reply(20000, new JObject(), -13002);
+                    return;
+                }
                 uint uid = U(0);
                 var acc = ById(uid);
                 if (acc == null)
@@ -277,6 +300,8 @@ namespace SQ_Amblyopia_DLL
                         break;
                     case "SendStartTrainReq":
                         TrainDay(acc);
+                        Table("trainstarts").Add(new JObject { ["userid"] = uid, ["typename"] = S(1), ["gamename"] = S(2), ["train_time"] = U(3), ["spatialFrequency"] = U(4),
+                            ["flickerFrequency"] = U(5), ["accuracy"] = S(6), ["gameid"] = U(7), ["score"] = U(8), ["directeye"] = U(9), ["creattime"] = Now });
                         Reply(20070, new JObject());
                         break;
                     case "SendUsetraindetailUpdate":

@@ -15,7 +15,7 @@ namespace SQ_Amblyopia_DLL
         }
         public void DisConnect() => GameServer.Instance.Disconnect(this);
         public void Dispose() { DisConnect(); receive = null; }
-        public void Heart() { }
+        public void Heart() => GameServer.Instance.Heart();
         internal void Receive(string json) => receive?.Invoke(json);
         void Call(string request, params object[] args) => GameServer.Instance.Handle(this, request, args);
 

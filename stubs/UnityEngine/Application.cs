@@ -17,6 +17,7 @@ namespace UnityEngine
         public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
         public static string persistentDataPath => Directory.CreateDirectory(Path.Combine(Directory.GetCurrentDirectory(), "PersistentData")).FullName;
         public static void OpenURL(string url) => Console.WriteLine("OpenURL " + url);
+        public static void Quit() => Engine.QuitRequested = true;
     }
 
     public static class Screen

@@ -37,6 +37,7 @@ namespace UnityEngine
             pixels = new Color[width * height];
         }
         public void SetPixels(Color[] colors) => colors.CopyTo(pixels, 0);
+        public Color GetPixel(int x, int y) => pixels[y * width + x];
         public void Apply() { }
 
         // There is no renderer: the screen is black.
@@ -95,7 +96,8 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { name = texture.name };
+        public Texture2D texture { get; private set; }
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { name = texture.name, texture = texture };
     }
 
     public class AudioClip : Object { }

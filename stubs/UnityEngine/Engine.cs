@@ -42,11 +42,15 @@ namespace UnityEngine
             Input.Clear();
             context.queue.Clear();
             Time.frameCount = 0;
+            QuitRequested = false;
             ResetUI();
         }
         static partial void ResetUI();
 
         internal static IEnumerable<GameObject> Roots() => World.Roots;
+
+        // Set by Application.Quit: the player ends after the command that asked for it.
+        public static bool QuitRequested { get; internal set; }
 
         // What Unity does when the player quits: OnApplicationQuit to every live component.
         public static void Quit()

@@ -51,6 +51,7 @@ namespace UnityEngine
             if (target == null || !target.activeInHierarchy) return;
             var p = target.transform.position;
             var data = new PointerEventData(EventSystem.current) { position = new Vector2(p.x, p.y), pressPosition = new Vector2(p.x, p.y) };
+            Input.mousePosition = new Vector3(p.x, p.y);
             var chain = Chain(target);
             foreach (var go in s_Hovered.Where(g => g != null && !chain.Contains(g)).ToList())
                 Execute<IPointerExitHandler>(go, h => h.OnPointerExit(data));
@@ -68,10 +69,12 @@ namespace UnityEngine
                 Execute<IPointerClickHandler>(data.pointerPress, h => h.OnPointerClick(data));
         }
 
-        // The user focuses the field, types text in place of its content and presses Enter.
+        // The user focuses the field, types text in place of its content and presses Enter. On a plain label (a date
+        // picker's text) the text is what the picker would write there.
         public static void Type(GameObject target, string text)
         {
             var field = target != null ? target.GetComponent<InputField>() : null;
+            if (field == null && target != null && target.GetComponent<Text>() is Text label && label.IsActive()) label.text = text;
             if (field == null || !field.IsActive() || !field.IsInteractable()) return;
             EventSystem.current.SetSelectedGameObject(target);
             field.ActivateInputField();
@@ -79,7 +82,7 @@ namespace UnityEngine
             field.DeactivateInputField();
         }
 
-        // The user picks option index of a dropdown, or turns a toggle on (index != 0) or off.
+        // The user picks option index of a dropdown, turns a toggle on (index != 0) or off, or drags a slider to index.
         public static void Select(GameObject target, int index)
         {
             if (target == null) return;
@@ -87,6 +90,8 @@ namespace UnityEngine
             if (dropdown != null && dropdown.IsActive() && dropdown.IsInteractable()) dropdown.value = index;
             var toggle = target.GetComponent<Toggle>();
             if (toggle != null && toggle.IsActive() && toggle.IsInteractable()) toggle.isOn = index != 0;
+            var slider = target.GetComponent<Slider>();
+            if (slider != null && slider.IsActive() && slider.IsInteractable()) slider.value = index;
         }
 
         public static void PressKey(KeyCode key) { Input.PressForOneFrame(key); }
@@ -115,8 +120,13 @@ namespace UnityEngine
                     case Dropdown d:
                         string caption = d.captionText != null ? d.captionText.text : d.options.Count > 0 ? d.options[Math.Clamp(d.value, 0, d.options.Count - 1)].text : "";
                         sb.Append(" [Dropdown \"").Append(Escape(caption)).Append('"').Append(off).Append(']'); break;
-                    case InputField f: sb.Append(" [InputField \"").Append(Escape(f.text)).Append('"').Append(off).Append(']'); break;
+                    case InputField f: sb.Append(" [InputField \"").Append(Escape(f.text)).Append('"').Append(off).Append(f.isFocused ? " focused" : "").Append(']'); break;
                     case Slider s2: sb.Append(" [Slider ").Append(s2.value.ToString(CultureInfo.InvariantCulture)).Append(off).Append(']'); break;
+                    case XCharts.LineChart ch:
+                        sb.Append(" [LineChart ").Append(string.Join(",", ch.xAxes[0].data));
+                        foreach (var serie in ch.series.list)
+                            sb.Append(" | ").Append(serie.name).Append(' ').Append(serie.lineType).Append(' ').Append(string.Join(",", serie.data.Select(d => d.data[1].ToString(CultureInfo.InvariantCulture))));
+                        sb.Append(']'); break;
                     case Selectable: if (off != "") sb.Append(" [").Append(off.Trim()).Append(']'); break;
                 }
             }

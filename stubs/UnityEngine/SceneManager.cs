@@ -1,4 +1,5 @@
-// Stand-in for Unity's UnityEngine.SceneManagement (not the real engine): scenes are empty; a load drops the roots not kept.
+// Stand-in for Unity's UnityEngine.SceneManagement (not the real engine): a scene holds the layout Resources/Scenes/<name> if there is
+// one, else nothing; a load drops the roots not kept.
 using System.Collections.Generic;
 
 namespace UnityEngine.SceneManagement
@@ -28,6 +29,8 @@ namespace UnityEngine.SceneManagement
                 loads.RemoveAt(0);
                 foreach (var root in World.Roots) if (!root.keep) World.Destroy(root, true);
                 active = new Scene { name = sceneName };
+                var content = Resources.Load<GameObject>("Scenes/" + sceneName);
+                if (content != null) Object.Instantiate(content).name = content.name;
                 op.isDone = true;
             }
         }

@@ -41,7 +41,15 @@ namespace UnityEngine
                 return null;
             }
             foreach (var r in Roots)
-                if (r.name == parts[0] && r.activeInHierarchy && r.transform.Find(parts[1]) is Transform t && t.go.activeInHierarchy) return t.go;
+                if (r.name == parts[0] && Walk(r, parts[1].Split('/'), 0) is GameObject g) return g;
+            return null;
+        }
+        // Active objects only: among children of the same name, the active one is taken.
+        static GameObject Walk(GameObject g, string[] names, int i)
+        {
+            if (!g.activeInHierarchy) return null;
+            if (i == names.Length) return g;
+            foreach (var c in g.rectTransform.children) if (c.go.name == names[i] && Walk(c.go, names, i + 1) is GameObject r) return r;
             return null;
         }
         static GameObject Search(GameObject g, string name)

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Custom;
 using Newtonsoft.Json;
+using Scripts.Home.UserProfile;
 
 namespace Scripts.Home
 {
@@ -69,6 +70,8 @@ namespace Scripts.Home
             NetHelper.Instance.SendUserInfo();
             NetHelper.Instance.SendUseTrainList();
             NetHelper.Instance.DoctorList();
+            ClinicContentModel.Instance.Init();
+            ClinicContentModel.Instance.ReqClinicData();
         }
 
         public void ReqUserGameList(uint typeid)

@@ -67,8 +67,6 @@ namespace Scripts.NetWork
                 {
                     Debug.Log("Reconnect");
                     ReconnectTimes += 1;
-                    // The attempt still goes ahead on the fifth try. The warning only offers to
-                    // quit, and nothing stops ConnectToLogin from running.
                     if (ReconnectTimes >= 5)
                     {
                         Alert.Instance.ShowWarn("连续多次重连后未能重连成功，系统即将关闭，请检查您的网络或者检查网络连接限制", () =>
@@ -76,6 +74,7 @@ namespace Scripts.NetWork
                             LoggerTool.Close();
                             System.Diagnostics.Process.GetCurrentProcess().Kill();
                         });
+                        return;
                     }
                     ConnectToLogin();
                 });
@@ -169,7 +168,7 @@ namespace Scripts.NetWork
             // the main thread, so the work is queued there.
             ToolLoom.QueueOnMainThread(() =>
             {
-                Alert.Instance.ShowReconnect();
+                ReConnect();
             });
         }
         //接受数据回调

@@ -3,6 +3,7 @@ using Scripts.Entity;
 using UnityEngine;
 using Custom;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Amblyopia;
 using Scripts.Home.UserProfile;
 
@@ -181,6 +182,9 @@ namespace Scripts.NetWork
                 { new NetAction(20004,OnUserState) },//用户信息状态
                 { new NetAction(20001,UserSqueeze) },
                 { new NetAction(20081,OnUserInfo) },
+                { new NetAction(20075,OnRankList) },//排行榜
+                { new NetAction(20076,OnUserRank) },//个人排行
+                { new NetAction(20099,OnUserDisplayArg) },//显示参数
             };
         }
 
@@ -518,6 +522,22 @@ namespace Scripts.NetWork
         {
             net.API.SendUseGameTop(gameId, curpage, pagecon);
         }
+
+        void OnRankList(string data)
+        {
+            ToolLoom.QueueOnMainThread(() =>
+            {
+                GlobalController.Instance.RankList = JObject.Parse(data)["list"].ToObject<List<RankItem>>();
+            });
+        }
+
+        void OnUserRank(string data)
+        {
+            ToolLoom.QueueOnMainThread(() =>
+            {
+                GlobalController.Instance.UserRank = JsonConvert.DeserializeObject<RankItem>(data);
+            });
+        }
         #endregion
         #region 上传积分
         public void SendUseintegralUpdate(uint integral, string aveaccuracy)
@@ -569,6 +589,14 @@ namespace Scripts.NetWork
         public void SendUserDisplayArgReq()
         {
             net.API.SendUserDisplayArgReq(GlobalController.Instance.UserProfile.userid);
+        }
+
+        void OnUserDisplayArg(string data)
+        {
+            ToolLoom.QueueOnMainThread(() =>
+            {
+                GlobalController.Instance.GameGaborInfo = JsonConvert.DeserializeObject<GaborData>(data);
+            });
         }
 
         public void SendTelCodeReq()

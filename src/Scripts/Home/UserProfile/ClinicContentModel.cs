@@ -2,12 +2,13 @@ using System.Collections.Generic;
 using Custom;
 using Newtonsoft.Json;
 using Scripts.Entity;
+using Scripts.Home.PersonalData;
 using Scripts.NetWork;
 
 namespace Scripts.Home.UserProfile
 {
     /// <summary>
-    /// 诊疗信息的数据类。回复同时更新GlobalController.ClinicInfo
+    /// 诊疗信息的数据类。回复同时更新GlobalController.ClinicInfo，修改成功后重新请求
     /// </summary>
     public class ClinicContentModel : BaseModel
     {
@@ -30,7 +31,8 @@ namespace Scripts.Home.UserProfile
         {
             netActions = new List<NetAction>()
             {
-                { new NetAction(20020,OnClinicData) }//诊疗信息
+                { new NetAction(20020,OnClinicData) },//诊疗信息
+                { new NetAction(20022,OnAlterClinicInfo) }//修改诊疗信息成功
             };
         }
 
@@ -49,6 +51,15 @@ namespace Scripts.Home.UserProfile
                     GlobalController.Instance.ClinicInfo = clinicInfo;
                     ClinicContentController.Instance.UpdateViewFromModel(clinicInfo);
                 }
+            });
+        }
+
+        private void OnAlterClinicInfo(string data)
+        {
+            ToolLoom.QueueOnMainThread(() => {
+                ClinicInfoEditDialogController.Instance.OnSaved();
+                ReqClinicData();
+                Alert.Instance.ShowTip("诊疗信息修改成功！", null);
             });
         }
 

@@ -131,6 +131,8 @@ namespace Scripts.Home.UserProfile
         {
             GlobalController.Instance.OnClickButton();
             GlobalController.Instance.ShowLoading("");
+            GlobalController.Instance.WeChatAuthCallBack = BindWeChatCallBack;
+            WeChat.WeChatAuth.Authorize(json => GlobalController.Instance.WeChatAuthCallBack(json == null ? null : Newtonsoft.Json.JsonConvert.DeserializeObject<WeChatUserInfo>(json)));
         }
 
         /// <summary>
