@@ -703,41 +703,7 @@ public class HomeController
 
     public bool IsYesterday(uint lastTime)
     {
-        if (Tool.GetDateTimeWithSeconds(lastTime).Date != DateTime.Now.Date.AddDays(-1))
-        {
-            return false;
-        }
-        if (DateTime.Now.Day == 1)
-        {
-            switch (DateTime.Now.Month)
-            {
-                case 1:
-                case 2:
-                case 4:
-                case 6:
-                case 8:
-                case 9:
-                case 11:
-                    return Tool.GetDateTimeWithSeconds(lastTime).Day == 31 ? true : false;
-                case 5:
-                case 7:
-                case 10:
-                case 12:
-                    return Tool.GetDateTimeWithSeconds(lastTime).Day == 30 ? true : false;
-                case 3:
-                    if ((DateTime.Now.Year % 4 == 0) && (DateTime.Now.Year % 100 != 0) || (DateTime.Now.Year % 400 == 0))
-                    {
-                        return Tool.GetDateTimeWithSeconds(lastTime).Day == 29 ? true : false;
-                    }
-                    return Tool.GetDateTimeWithSeconds(lastTime).Day == 28 ? true : false;
-                default:
-                    return Tool.GetDateTimeWithSeconds(lastTime).Day == (DateTime.Now.Day - 1) ? true : false;
-            }
-        }
-        else
-        {
-            return Tool.GetDateTimeWithSeconds(lastTime).Day == (DateTime.Now.Day - 1) ? true : false;
-        }
+        return Tool.GetDateTimeWithSeconds(lastTime).Date == DateTime.Now.Date.AddDays(-1);
     }
 
     public IEnumerator IntegralAnim(uint integral)
