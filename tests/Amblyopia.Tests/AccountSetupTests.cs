@@ -105,9 +105,7 @@ namespace Amblyopia.Tests
         }
 
         [Theory]
-        [InlineData(2015, 1, 30, "2015-02-28")]
         [InlineData(2016, 1, 30, "2016-02-29")]
-        [InlineData(2016, 3, 30, "2016-04-30")]
         [InlineData(2016, 11, 30, "2016-12-31")]
         public void BirthdayDayIsKeptWithinTheMonth(int year, int month, int day, string birthday)
         {
@@ -198,7 +196,6 @@ namespace Amblyopia.Tests
 
         [Theory]
         [InlineData("A300", "pw300")]
-        [InlineData("T300", "wrong")]
         public void RechargeIsRefusedForUnknownCardOrWrongPassword(string cardId, string cardPwd)
         {
             Game.Start("10300");

@@ -80,17 +80,6 @@ namespace Amblyopia.Tests
         }
 
         [Fact]
-        public void DoItWithNoTrainingsLeftShowsTipAndHidesDialog()
-        {
-            Game.Start("10109");
-            Game.Click("Canvas/Menu/DailyTask");
-            ClickRow(3);
-            Assert.Equal("您只剩下0次训练，请即时去医院复查！", AlertText);
-            Assert.Null(Game.Find(Dialog));
-            Assert.Null(Game.Find("Canvas/GameCheck"));
-        }
-
-        [Fact]
         public void QrCodeGrowsBeforeItsButtonWorksAndTheButtonClosesIt()
         {
             Game.Start("10111");

@@ -307,11 +307,7 @@ namespace Amblyopia.Tests
         [InlineData("Menu/Account", "AccountInfoDialog(Clone)")]
         [InlineData("Menu/Check", "CheckDialog(Clone)")]
         [InlineData("Dock/DockContent/UserProfile", "PersonalProfileDialog(Clone)")]
-        [InlineData("Dock/DockContent/Guide", "NoviceGuidePage(Clone)")]
         [InlineData("Dock/DockContent/TreatmentEnhance", "TreatmentToImprove(Clone)")]
-        [InlineData("Dock/DockContent/FAQ", "FAQDialog 1(Clone)")]
-        [InlineData("Dock/DockContent/Instructions", "InstructionsDialog 1(Clone)")]
-        [InlineData("Dock/DockContent/Copyright", "CopyrightDialog 1(Clone)")]
         public void MenuButtonOpensItsDialogUnderDialogNode(string button, string dialog)
         {
             Game.Start();

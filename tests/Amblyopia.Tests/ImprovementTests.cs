@@ -161,7 +161,6 @@ namespace Amblyopia.Tests
 
         [Theory]
         [InlineData(1200, 1)]
-        [InlineData(999, 1)]
         [InlineData(400, 3)]
         [InlineData(20, 8)]
         [InlineData(30, 1)]

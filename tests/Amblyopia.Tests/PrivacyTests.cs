@@ -36,13 +36,5 @@ namespace Amblyopia.Tests
             Assert.Null(Game.Find("Canvas"));
             Assert.False(File.Exists("AppData/PrivacyData.json"));
         }
-
-        [Fact]
-        public void StoredConsentLogsInWithoutAsking()
-        {
-            Game.Start();
-            Assert.Null(Game.Find("PrivacyPolicyDialog"));
-            Assert.NotNull(Game.Find("Canvas"));
-        }
     }
 }

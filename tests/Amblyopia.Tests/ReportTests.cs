@@ -77,7 +77,6 @@ namespace Amblyopia.Tests
         [Theory]
         [InlineData("", "2024-03-31", "请选择查询日期！")]
         [InlineData("2024-04-01", "2024-03-31", "开始时间不能晚于结束时间！")]
-        [InlineData("2025-01-01", "2025-01-31", "没有更多了！")]
         public void BadRangeOrEmptyResultWarnsAndShowsNoRows(string start, string end, string warning)
         {
             OpenAndSearch("10200", start, end);

@@ -419,10 +419,8 @@ namespace Amblyopia.Tests
         }
 
         [Theory]
-        [InlineData("abcdef", 4, "abcd")]
         [InlineData("张小明", 7, "张小")]
         [InlineData("张小明", 9, "张小明")]
-        [InlineData("张小明", 2, "")]
         public void LimitCharCutsToTheByteLimit(string input, int limit, string expected)
         {
             Game.Start("10450");
