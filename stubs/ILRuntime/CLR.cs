@@ -9,7 +9,6 @@ namespace ILRuntime.CLR.TypeSystem
     public interface IType
     {
         Type TypeForCLR { get; }
-        string FullName { get; }
         IMethod GetMethod(string name, int paramCount);
     }
 
@@ -17,7 +16,6 @@ namespace ILRuntime.CLR.TypeSystem
     {
         readonly Runtime.Enviorment.AppDomain appdomain;
         public Type TypeForCLR { get; }
-        public string FullName => TypeForCLR.FullName;
 
         protected ReflectedType(Type type, Runtime.Enviorment.AppDomain domain)
         {
@@ -48,17 +46,11 @@ namespace ILRuntime.CLR.Method
 {
     using ILRuntime.CLR.TypeSystem;
 
-    public interface IMethod
-    {
-        string Name { get; }
-        int ParameterCount { get; }
-    }
+    public interface IMethod { }
 
     public class CLRMethod : IMethod
     {
         public MethodInfo MethodInfo { get; }
-        public string Name => MethodInfo.Name;
-        public int ParameterCount => MethodInfo.GetParameters().Length;
         public IType[] GenericArguments { get; }
 
         public CLRMethod(MethodInfo method, Runtime.Enviorment.AppDomain domain)

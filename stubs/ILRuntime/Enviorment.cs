@@ -109,10 +109,7 @@ namespace ILRuntime.Runtime.Enviorment
         public abstract object CreateCLRInstance(AppDomain appdomain, ILTypeInstance instance);
     }
 
-    public interface CrossBindingAdaptorType
-    {
-        ILTypeInstance ILInstance { get; }
-    }
+    public interface CrossBindingAdaptorType { }
 
     public abstract class ValueTypeBinder
     {

@@ -15,7 +15,6 @@ namespace OpenCVForUnity.CoreModule
     public class Size
     {
         public double width, height;
-        public Size() { }
         public Size(double width, double height) { this.width = width; this.height = height; }
     }
 

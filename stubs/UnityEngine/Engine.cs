@@ -24,7 +24,6 @@ namespace UnityEngine
         }
 
         static readonly MainThreadContext context = new MainThreadContext();
-        public static SynchronizationContext MainThread => context;
         public static event Action<float> Frame;
 
         internal static void UseThisThread()

@@ -5,13 +5,13 @@ using UnityEngine;
 
 namespace XCharts
 {
-    public enum SerieType { Line, Bar, Pie, Radar, Scatter }
-    public enum LineType { Normal, Smooth, StepStart, StepMiddle, StepEnd, Dash, Dot }
+    public enum SerieType { Line }
+    public enum LineType { Normal, Smooth }
 
     [Serializable]
     public class Location
     {
-        public float top, bottom, left, right;
+        public float bottom;
         public static Location defaultBottom => new Location { bottom = 30 };
     }
 

@@ -85,17 +85,14 @@ namespace UnityEngine.UI
     {
         [Serializable] public class SliderEvent : UnityEvent<float> { }
         public SliderEvent onValueChanged = new SliderEvent();
-        float m_Min, m_Max = 1, m_Value;
-
-        public float minValue { get { return m_Min; } set { m_Min = value; this.value = m_Value; } }
-        public float maxValue { get { return m_Max; } set { m_Max = value; this.value = m_Value; } }
+        float m_Value;
 
         public float value
         {
             get { return m_Value; }
             set
             {
-                float v = Math.Clamp(value, m_Min, Math.Max(m_Min, m_Max));
+                float v = Math.Clamp(value, 0f, 1f); // Unity's default range
                 if (v == m_Value) return;
                 m_Value = v;
                 onValueChanged.Invoke(v);
