@@ -32,6 +32,7 @@ public class AppStart : MonoBehaviour
             { new NetAction(20003,OnLoginFailed) },//登录失败
         };
         NetHelper.Instance.RegisterCallBacks(netActions);
+        GlobalController.Instance.UserProfile = new UserProfile { szAccounts = Account, szPassword = Password };
         string privacyPath = GlobalController.Instance.BaseDataPath + "PrivacyData.json";
         if (File.Exists(privacyPath) && JsonConvert.DeserializeObject<PrivacyData>(File.ReadAllText(privacyPath)).Authorized)
         {

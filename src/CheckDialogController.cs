@@ -39,7 +39,7 @@ public class CheckDialogController
     {
         checkDialogView = view as CheckDialogView;
         checkDialogModel = CheckDialogModel.Instance;
-        checkData = new CheckData();
+        checkData = new CheckData { horizontal = "", vertical = "" };
         checkDialogModel.Init();
 
         InitButtonClick();
@@ -193,6 +193,8 @@ public class CheckDialogController
 
     public void OnSubmitCheckData()
     {
+        checkData.lefteyedegree = checkDialogView.LeftVisionDropdown.captionText.text;
+        checkData.righteyedegree = checkDialogView.RightVisionDropdown.captionText.text;
         // 住院模式直接上报，不打开报告
         if (GlobalController.Instance.UserProfile.is_inhospital == 1 ||
             GlobalController.Instance.UserProfile.is_check == 1)

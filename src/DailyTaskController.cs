@@ -262,8 +262,8 @@ public class DailyTaskController
     // 初始化按钮的点击事件
     private void InitButtonClick()
     {
-        // The mask and the daily-task tab both close the dialog; CloseButton gets no listener
-        // here.
+        // The mask, the daily-task tab and CloseButton all close the dialog.
+        this.dailyTaskView.CloseButton.onClick.AddListener(this.OnClose);
         this.dailyTaskView.MaskLayerButton.onClick.AddListener(this.OnClose);
         this.dailyTaskView.DailyTaskButton.onClick.AddListener(this.OnClose);
         this.dailyTaskView.WeChatCodeButton.onClick.AddListener(this.CloseWeChatCode);

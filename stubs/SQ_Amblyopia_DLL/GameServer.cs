@@ -26,8 +26,8 @@
  SendEyeSightList(userid,page,count)             20060                  paged VisionImprove (from the exams), oldest first
  SendRongHeList(userid,page,count)               20061                  paged BlendImprove (converge = fucou)
  SendLiTiShiList(userid,page,count)              20062                  paged StereopsisImprove (stereopsis = stere)
- SendStartTrainReq(userid,..)                    20070                  {}; opens the day's train record (consumes one training), stores the start (trainstarts)
- SendUsetraindetailUpdate(userid,..)             20071                  {}; plan playtime grows, record/type/game rows, rank
+ SendStartTrainReq(userid,..)                    none                   opens the day's train record (consumes one training), stores the start (trainstarts)
+ SendUsetraindetailUpdate(userid,..)             none                   plan playtime grows, record/type/game rows, rank
  SendUserTrainrecord(userid,start,end,page,n)    20072                  paged TrainRecord, newest first
  SendUserTrainRecordType(userid,ugar_id)         20073                  [TrainRecordType]
  SendUserTrainRecordGame(userid,time,typeid,dir) 20074                  [TrainRecordGame] of that day
@@ -35,18 +35,18 @@
  SendUserGameRankReq(userid,gameid)              20076                  RankItem
  SendUseintegralUpdate(userid,n,accuracy)        20082                  {"userid","integral"}
  SendPetLevelUp(userid,level)                    20083                  {"userid","petlevel"}
- SendSomeIntegraUp(userid)                       20084                  {"userid","integral"}
- SendWeixinloginReq(openid,..)                   20090 / 20091          like 20002 / 20003
- SendWeixinBingdingReq(openid,..,acc,pwd,dev)    20092 / 20093          like 20002 / 20003
+ SendSomeIntegraUp(userid)                       none
+ SendWeixinloginReq(openid,..)                   20002 / 20003          as Login, for the account bound to the openid
+ SendWeixinBingdingReq(openid,..,acc,pwd,dev)    20002 / 20003          as Login; binds the openid to the account first
  SendUserInfoWeixinBingdingReq(openid,..,userid) 20094                  {"userid","openid"}
  SendUserInfoWeixinUnbindReq(userid)             20095                  {"userid"}
  SendIsHaveOpenidReq(userid)                     20096                  OpenIdData (0 no openid, 1 bound, 2 bound and follow reward due)
  SendIsHaveOpenidUp(userid)                      20097                  {"userid","integral"}; the follow reward, once
- SendUserDisplayArgUp(userid,json)               20098                  {}
+ SendUserDisplayArgUp(userid,json)               none                   stores the GaborData
  SendUserDisplayArgReq(userid)                   20099                  GaborData
  SendTelCodeReq(userid,mobile)                   21312 (never 21311)    {"errorarg":1 other mobile / 2 no lifetime card}
  SendTelCodeVerifyReq(userid,code,codeid)        21322 (never 21321)    {"errorarg":1}
- Heart()                                         none; answers the heartbeat (protocol 0, {}) that Heartbeat(c) sends
+ Heart()                                         none; answers the heartbeat (protocol 0, {}) sent to each logged-in connection every 5 s of simulated time
  (any other request on a connection not logged in) 20000, code -13002   {}; the session is gone
 */
 using System;
@@ -74,9 +74,16 @@ namespace SQ_Amblyopia_DLL
         readonly Dictionary<SQ_Amblyopia_API, string> logins = new Dictionary<SQ_Amblyopia_API, string>();
         readonly Dictionary<string, (string password, uint count)> cards = new Dictionary<string, (string, uint)>();
         JObject db;
-        int hearts;
+        float sinceHeartbeat;
 
-        GameServer() => Reset();
+        GameServer()
+        {
+            Reset();
+            UnityEngine.Engine.Frame += Tick;
+        }
+
+        /// <summary>Heartbeat answers (Heart) since the last Reset.</summary>
+        public int Hearts { get; private set; }
 
         /// <summary>Reloads the data file and forgets logins and registered cards; connections stay open.</summary>
         public void Reset()
@@ -86,6 +93,7 @@ namespace SQ_Amblyopia_DLL
                 db = JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "server-data.json")));
                 logins.Clear();
                 cards.Clear();
+                Hearts = 0;
             }
         }
 
@@ -98,20 +106,19 @@ namespace SQ_Amblyopia_DLL
         /// <summary>The stored account: profile, state, clinic, trains, msg, gabor, followrewarded.</summary>
         public JObject Account(string account) => Accounts.FirstOrDefault(x => (string)x["profile"]["szAccounts"] == account);
 
-        /// <summary>Sends the heartbeat to a connection; true when it answered with Heart.</summary>
-        public bool Heartbeat(SQ_Amblyopia_API c)
+        void Tick(float deltaTime)
         {
             lock (gate)
             {
-                hearts = 0;
-                if (connections.Contains(c)) Send(c, 0, new JObject());
-                return hearts > 0;
+                if ((sinceHeartbeat += deltaTime) < 5) return;
+                sinceHeartbeat = 0;
+                foreach (var c in logins.Keys.ToList()) Send(c, 0, new JObject());
             }
         }
 
         internal void Heart()
         {
-            lock (gate) hearts++;
+            lock (gate) Hearts++;
         }
 
         /// <summary>A stored table: games, doctors, exams, recharges, integrals, trainrecords, traintypes, traingames, ranks, trainstarts.</summary>
@@ -153,17 +160,17 @@ namespace SQ_Amblyopia_DLL
                 switch (request)
                 {
                     case "Login":
-                        Login(c, Account(S(0)), S(1), 20002, 20003);
+                        Login(c, Account(S(0)), S(1));
                         return;
                     case "SendWeixinloginReq":
                         var bound = Accounts.FirstOrDefault(x => S(0) != "" && (string)x["profile"]["openid"] == S(0));
-                        if (bound != null) LogIn(c, bound, 20090);
-                        else Reply(20091, Refusal(0, "该微信尚未绑定账号"), 1);
+                        if (bound != null) LogIn(c, bound);
+                        else Reply(20003, Refusal(0, "该微信尚未绑定账号"), 1);
                         return;
                     case "SendWeixinBingdingReq":
                         var binding = Account(S(6));
                         if (binding != null && (string)binding["profile"]["szPassword"] == S(7)) binding["profile"]["openid"] = S(0);
-                        Login(c, binding, S(7), 20092, 20093);
+                        Login(c, binding, S(7));
                         return;
                     case "SendUserInfoWeixinBingdingReq":
                         if (ById(U(6)) is JObject user) user["profile"]["openid"] = S(0);
@@ -272,9 +279,6 @@ namespace SQ_Amblyopia_DLL
                         p["petlevel"] = U(1);
                         Reply(20083, new JObject { ["userid"] = uid, ["petlevel"] = U(1) });
                         break;
-                    case "SendSomeIntegraUp":
-                        Reply(20084, Integral(p));
-                        break;
                     case "SendUserAddExamine":
                         Reply(20050, new JObject { ["userid"] = uid, ["examid"] = AddExam(acc, a) });
                         break;
@@ -302,7 +306,6 @@ namespace SQ_Amblyopia_DLL
                         TrainDay(acc);
                         Table("trainstarts").Add(new JObject { ["userid"] = uid, ["typename"] = S(1), ["gamename"] = S(2), ["train_time"] = U(3), ["spatialFrequency"] = U(4),
                             ["flickerFrequency"] = U(5), ["accuracy"] = S(6), ["gameid"] = U(7), ["score"] = U(8), ["directeye"] = U(9), ["creattime"] = Now });
-                        Reply(20070, new JObject());
                         break;
                     case "SendUsetraindetailUpdate":
                     {
@@ -328,7 +331,6 @@ namespace SQ_Amblyopia_DLL
                         var rank = Rank(p, gameid);
                         if (rank.Parent == null) Table("ranks").Add(rank);
                         if (score > (uint)rank["userscore"]) rank["userscore"] = score;
-                        Reply(20071, new JObject());
                         break;
                     }
                     case "SendUserTrainrecord":
@@ -360,7 +362,6 @@ namespace SQ_Amblyopia_DLL
                         break;
                     case "SendUserDisplayArgUp":
                         acc["gabor"] = JObject.Parse(S(1));
-                        Reply(20098, new JObject());
                         break;
                     case "SendUserDisplayArgReq":
                         Reply(20099, acc["gabor"] ?? new JObject());
@@ -378,13 +379,13 @@ namespace SQ_Amblyopia_DLL
         static void Send(SQ_Amblyopia_API c, int protocol, JToken data, int code = 0)
             => c.Receive(new JObject { ["protocol"] = protocol, ["code"] = code, ["data"] = data.ToString(Formatting.None) }.ToString(Formatting.None));
 
-        void Login(SQ_Amblyopia_API c, JObject acc, string password, int ok, int fail)
+        void Login(SQ_Amblyopia_API c, JObject acc, string password)
         {
-            if (acc == null || (string)acc["profile"]["szPassword"] != password) Send(c, fail, Refusal(0, "账号或密码错误"), 1);
-            else LogIn(c, acc, ok);
+            if (acc == null || (string)acc["profile"]["szPassword"] != password) Send(c, 20003, Refusal(0, "账号或密码错误"), 1);
+            else LogIn(c, acc);
         }
 
-        void LogIn(SQ_Amblyopia_API c, JObject acc, int ok)
+        void LogIn(SQ_Amblyopia_API c, JObject acc)
         {
             var name = (string)acc["profile"]["szAccounts"];
             foreach (var other in logins.Where(l => l.Value == name && l.Key != c).Select(l => l.Key).ToList())
@@ -395,7 +396,7 @@ namespace SQ_Amblyopia_DLL
             logins[c] = name;
             var data = (JObject)acc["profile"].DeepClone();
             data["servertime"] = Now;
-            Send(c, ok, data);
+            Send(c, 20002, data);
         }
 
         uint AddExam(JObject acc, object[] a)

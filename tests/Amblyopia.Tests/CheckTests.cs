@@ -411,6 +411,20 @@ namespace Amblyopia.Tests
             Assert.Equal("检测完成！", AlertText);
         }
 
+        [Fact]
+        public void StereopsisAloneSubmitsTheShownVisionsAndItsReportOpens()
+        {
+            OpenCheck("10250");
+            Game.Click(Content + "StereopsisCheckButton");
+            Game.Click(Stereo + "SeenButton");
+            Game.Click(Stereo + "UnseenButton");
+            Assert.Equal(("800″", "0.5", "0.3", ""), (Text(Report + "Stere"), Text(Report + "RedressSightLeftEye"), Text(Report + "RedressSightRightEye"), Text(Report + "Horizontal")));
+            Game.Click("Canvas/DialogNode/ReportDetailDialog(Clone)/Dialog/ScaleLayer/CloseButton");
+            Game.Click(Dialog + "CloseButton");
+            Game.Click("Canvas/Menu/Check");
+            Assert.Equal("0.5", Text(Content + "LeftVision/LeftVisionDropdown/Label"));
+        }
+
         // Job 6: the whole check and its submission.
 
         [Fact]

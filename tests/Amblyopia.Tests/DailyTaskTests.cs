@@ -137,7 +137,8 @@ namespace Amblyopia.Tests
         [Theory]
         [InlineData("/MaskLayer")]
         [InlineData("/Dialog/ScaleLayer/DialogContent/TabPannel/DailyTaskButton")]
-        public void MaskAndDailyTaskTabCloseDialogAndEndTheGuide(string button)
+        [InlineData("/Dialog/ScaleLayer/CloseButton")]
+        public void MaskTabAndCloseButtonCloseDialogAndEndTheGuide(string button)
         {
             Game.Start("10111");
             Game.Click("Canvas/Menu/DailyTask");

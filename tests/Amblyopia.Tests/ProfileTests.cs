@@ -219,6 +219,17 @@ namespace Amblyopia.Tests
             Assert.Equal("李四", GlobalController.Instance.UserProfile.szName);
         }
 
+        [Fact]
+        public void NameOnlyEditKeepsACityTheListLacks()
+        {
+            Open("10112", "PersonalInfo");
+            Game.Click(Personal + "EditButton");
+            Type(PersonalFields + "NameInput", "李四");
+            Game.Click(PersonalEdit + "SaveButton");
+            JObject stored = (JObject)Stored("10112")["profile"];
+            Assert.Equal(("李四", "浙江省", "温州市"), ((string)stored["szName"], (string)stored["szPriove"], (string)stored["szCity"]));
+        }
+
         [Theory]
         [InlineData("", "13900000000", "请填写姓名！")]
         [InlineData("李四", " ", "请填写联系电话！")]

@@ -140,9 +140,29 @@ namespace Amblyopia.Tests
             Game.Start("10450");
             Net.heartInterval = 4;
             var replies = Capture(0);
-            Assert.True(GameServer.Instance.Heartbeat(Net.API));
+            Engine.RunSeconds(5);
             Assert.Equal(0, Net.heartInterval);
+            Assert.Equal(1, GameServer.Instance.Hearts);
             Assert.Empty(replies);
+        }
+
+        [Fact]
+        public void NoServerAtTheFirstStartRetriesWithTheStartsAccountUntilItAnswers()
+        {
+            int port = VersionConfig.Config.Port;
+            VersionConfig.Config.Port = port + 1;
+            try
+            {
+                Game.Start("10450");
+                Assert.Equal(Reconnect, Message);
+                Game.Click("Common/Alert/Panel/OkButton");
+                Assert.Equal(Reconnect, Message);
+                VersionConfig.Config.Port = port;
+                Game.Click("Common/Alert/Panel/OkButton");
+                Assert.Equal(450u, Global.UserProfile.userid);
+                Assert.NotNull(Game.Find("Canvas"));
+            }
+            finally { VersionConfig.Config.Port = port; }
         }
 
         [Fact]
@@ -374,30 +394,25 @@ namespace Amblyopia.Tests
         }
 
         [Fact]
-        public void SomeIntegraUpAnswersTheStoredPoints()
+        public void WeChatLoginOfABoundOpenIdOpensTheHome()
         {
-            Game.Start("10001");
-            var replies = Capture(20084);
-            Run(NetHelper.Instance.SendSomeIntegraUp);
-            Assert.Equal(120, (int)JObject.Parse(replies.Single())["integral"]);
+            Game.Start("10112", "wrong");
+            Run(() => NetHelper.Instance.ConnectAndWeChatLogin("oWX0-10112", "", "", "", "", ""));
+            Assert.Equal(112u, Global.UserProfile.userid);
+            Assert.NotNull(Game.Find("Canvas"));
         }
 
         [Fact]
-        public void WeChatBindStoresTheOpenIdThatWeChatLoginThenFinds()
+        public void WeChatBindWithTheAccountsPasswordStoresTheOpenIdAndLogsIn()
         {
-            Game.Start("10450");
-            var bound = Capture(20092);
-            var refused = Capture(20093);
-            var loggedIn = Capture(20090);
-            var unknown = Capture(20091);
-            Run(() => NetHelper.Instance.WeChatBind("oWX-450", "uWX-450", "小雨", "", "浙江", "杭州", "10450", "wrong"));
+            Game.Start("10450", "wrong");
             Run(() => NetHelper.Instance.ConnectAndWeChatLogin("oWX-450", "uWX-450", "小雨", "", "浙江", "杭州"));
-            Assert.Equal((1, 1), (refused.Count, unknown.Count));
+            Assert.Equal("该微信尚未绑定账号", Message);
+            Run(() => NetHelper.Instance.WeChatBind("oWX-450", "uWX-450", "小雨", "", "浙江", "杭州", "10450", "wrong"));
+            Assert.Null(Game.Find("Canvas"));
             Run(() => NetHelper.Instance.WeChatBind("oWX-450", "uWX-450", "小雨", "", "浙江", "杭州", "10450", "123456"));
             Assert.Equal("oWX-450", (string)GameServer.Instance.Account("10450")["profile"]["openid"]);
-            Run(() => NetHelper.Instance.ConnectAndWeChatLogin("oWX-450", "uWX-450", "小雨", "", "浙江", "杭州"));
-            Assert.Equal("10450", (string)JObject.Parse(loggedIn.Single())["szAccounts"]);
-            Assert.Single(bound);
+            Assert.NotNull(Game.Find("Canvas"));
         }
 
         [Fact]

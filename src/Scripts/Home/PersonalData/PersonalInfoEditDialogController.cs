@@ -244,6 +244,11 @@ namespace Scripts.Home.PersonalData
         public void SelectOption(Dropdown dropdown, string text)
         {
             int index = dropdown.options.FindIndex(option => option.text == text);
+            if (index < 0 && !string.IsNullOrEmpty(text))
+            {
+                dropdown.options.Add(new Dropdown.OptionData(text));
+                index = dropdown.options.Count - 1;
+            }
             if (index >= 0)
             {
                 dropdown.value = index;
