@@ -85,7 +85,7 @@ namespace SQ_Amblyopia_DLL
         /// <summary>Heartbeat answers (Heart) since the last Reset.</summary>
         public int Hearts { get; private set; }
 
-        /// <summary>Reloads the data file and forgets logins and registered cards; connections stay open.</summary>
+        /// <summary>Reloads the data file, forgets logins and registered cards and restarts the heartbeat interval; connections stay open.</summary>
         public void Reset()
         {
             lock (gate)
@@ -94,6 +94,7 @@ namespace SQ_Amblyopia_DLL
                 logins.Clear();
                 cards.Clear();
                 Hearts = 0;
+                sinceHeartbeat = 0;
             }
         }
 
