@@ -44,19 +44,19 @@ public class CopyrightController
     public void OnFAQ()
     {
         GlobalController.Instance.OnClickButton();
-        Tool.LoadDialog("TreatmentToImprove/TreatmentToImprove", this.copyrightView.mainContent);
+        Tool.LoadDialog("FAQ/FAQDialog 1", this.copyrightView.mainContent);
 
     }
     public void OnInstructions()
     {
         GlobalController.Instance.OnClickButton();
-        Tool.LoadDialog("TreatmentToImprove/TreatmentToImprove", this.copyrightView.mainContent);
+        Tool.LoadDialog("Instructions/InstructionsDialog 1", this.copyrightView.mainContent);
 
     }
     public void OnCopyright()
     {
         GlobalController.Instance.OnClickButton();
-        Tool.LoadDialog("TreatmentToImprove/TreatmentToImprove", this.copyrightView.mainContent);
+        Tool.LoadDialog("Copyright/CopyrightDialog 1", this.copyrightView.mainContent);
 
     }
     // 点击后关闭

@@ -68,11 +68,13 @@ public static class GaborUtils
         var gaborKenel = Imgproc.getGaborKernel(ksize, sigma, theta, lambd, gamma,psi, ktype);
         //Convert Mat Format
         Mat kernel = new Mat(ksize, CvType.CV_8UC3);
-        kernel = gaborKenel.clone();
+        gaborKenel.copyTo(kernel);
         Core.normalize(kernel, kernel, 0, 255, Core.NORM_MINMAX, CvType.CV_8UC1);
         //Create Texture2D
         var texture = new Texture2D(kernel.cols(), kernel.rows(), TextureFormat.RGB24, false);
         Utils.matToTexture2D(kernel, texture);
+        gaborKenel.Dispose();
+        kernel.Dispose();
         return texture;
     }
 

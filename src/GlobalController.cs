@@ -190,8 +190,6 @@ public class GlobalController : MonoBehaviour
 
     private void InitBaseDataPath()
     {
-        // On platforms not listed BaseDataPath stays unset, and the directory check below runs on
-        // that value.
         switch (Application.platform)
         {
             case RuntimePlatform.WindowsEditor:
@@ -202,9 +200,8 @@ public class GlobalController : MonoBehaviour
             case RuntimePlatform.OSXPlayer:
             case RuntimePlatform.IPhonePlayer:
             case RuntimePlatform.Android:
-                BaseDataPath = Application.persistentDataPath + "/AppData/";
-                break;
             default:
+                BaseDataPath = Application.persistentDataPath + "/AppData/";
                 break;
         }
         if (!Directory.Exists(BaseDataPath))

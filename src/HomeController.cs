@@ -582,10 +582,10 @@ public class HomeController
         {
             case RuntimePlatform.WindowsPlayer:
             case RuntimePlatform.WindowsEditor:
-                url = "http://www.shop-portal.example/shop/login.do?uid=";
+                url = "https://www.shop-portal.example/shop/login.do?uid=";
                 break;
             case RuntimePlatform.Android:
-                url = "http://shop.shop-portal.example/shop/login?uid=";
+                url = "https://shop.shop-portal.example/shop/login?uid=";
                 break;
         }
         int[] bytes = Tool.GetJavaByteRange(Tool.Encrypt(GlobalController.Instance.UserProfile.szAccounts + "|" + GlobalController.Instance.UserProfile.szPassword, key));

@@ -10,6 +10,7 @@ using ILRuntime.CLR.Method;
 using UnityEngine.Events;
 using System;
 using ILRuntime.CLR.TypeSystem;
+using System.Security.Cryptography;
 
 public class StartWithILRuntime : MonoBehaviour
 {
@@ -46,6 +47,13 @@ public class StartWithILRuntime : MonoBehaviour
         if (!string.IsNullOrEmpty(www.error))
             UnityEngine.Debug.LogError(www.error);
         byte[] pdb = www.bytes;
+        www.Dispose();
+        // 只加载与配置中SHA-256一致的热更DLL
+        if (!string.Equals(Convert.ToHexString(SHA256.HashData(dll)), VersionConfig.Config.HotFixSha256, StringComparison.OrdinalIgnoreCase))
+        {
+            UnityEngine.Debug.LogError("热更DLL校验失败");
+            yield break;
+        }
         fs = new MemoryStream(dll);
         p = new MemoryStream(pdb);
         try
@@ -55,6 +63,7 @@ public class StartWithILRuntime : MonoBehaviour
         catch
         {
             UnityEngine.Debug.LogError("加载热更DLL失败，请确保已经通过VS打开Assets/Samples/ILRuntime/1.6/Demo/HotFix_Project/HotFix.sln编译过热更DLL");
+            yield break;
         }
 
         InitializeILRuntime();
@@ -64,8 +73,8 @@ public class StartWithILRuntime : MonoBehaviour
 
     void OnDestroy()
     {
-        fs.Close();
-        p.Close();
+        fs?.Close();
+        p?.Close();
     }
 
     void InitializeILRuntime()

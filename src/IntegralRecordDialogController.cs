@@ -40,6 +40,7 @@ public class IntegralRecordDialogController
         this.integralRecordItem = Resources.Load<GameObject>("Prefabs/Account/IntegralRecordItem");
         this.curPage = 1;
         this.CountNum = 0;
+        this.lastOperateFlag = OperateFlag.Previous;
         this.InitButtonClick();
     }
 
@@ -103,6 +104,7 @@ public class IntegralRecordDialogController
     {
         this.curPage = 1;
         this.CountNum = 0;
+        this.lastOperateFlag = OperateFlag.Previous;
         // Resets to page 1 of 1 until the first query reports the real count.
         this.integralRecordDialogView.curPageText.text = this.curPage.ToString() + "/" + 1;
         this.DestroyAllChild(this.integralRecordDialogView.rechargeRecordContentNode);

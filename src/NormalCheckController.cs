@@ -398,6 +398,7 @@ public class NormalCheckController
         }
         else if (Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.WindowsPlayer)
         {
+            MouseMove = true;
             normalCheckView.Directions.SetActive(false);
             normalCheckView.confirmButton.gameObject.SetActive(false);
         }

@@ -117,6 +117,7 @@ public class RechargeRecordDialogController
     {
         curPage = 1;
         CountNum = 0;
+        lastOperateFlag = OperateFlag.Previous;
         rechargeRecordDialogView.curPageText.text = curPage + "/1";
         DestroyAllChild(rechargeRecordDialogView.rechargeRecordContentNode);
         rechargeRecordDialogView.rechargeRecordContentNode.DetachChildren();

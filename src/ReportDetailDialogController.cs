@@ -69,12 +69,15 @@ public class ReportDetailDialogController
         reportDetailDialogView.userNameText.text = examData.szName;
         // 受检人性别
         reportDetailDialogView.sexText.text = (examData.szSex == "0") ? "男" : "女";
-        // An empty birthday leaves the previous text in place. Because the controller is a single
-        // shared instance, that text may be left over from an earlier report. A non-empty value
-        // that Convert.ToDateTime cannot read throws.
+        // An empty birthday shows nothing. A non-empty value that Convert.ToDateTime cannot read
+        // throws.
         if (examData.szBirthdayDate != "")
         { // 受检人生日
             reportDetailDialogView.birthdayText.text = Convert.ToDateTime(examData.szBirthdayDate).ToString("yyyy-MM-dd");
+        }
+        else
+        {
+            reportDetailDialogView.birthdayText.text = "";
         }
         // 手机号码
         reportDetailDialogView.phoneText.text = examData.szMobile;
@@ -323,10 +326,14 @@ public class ReportDetailDialogController
       reportDetailDialogView.userNameText.text = GlobalController.Instance.UserProfile.szName;
       // 受检人性别
       reportDetailDialogView.sexText.text = (GlobalController.Instance.UserProfile.szSex == "0") ? "男" : "女";
-      // An empty birthday leaves whatever text the field already had.
+      // An empty birthday shows nothing.
       if (GlobalController.Instance.UserProfile.szBirthdayDate != "")
       { // 受检人生日
         reportDetailDialogView.birthdayText.text = Convert.ToDateTime(GlobalController.Instance.UserProfile.szBirthdayDate).ToString("yyyy-MM-dd");
+      }
+      else
+      {
+        reportDetailDialogView.birthdayText.text = "";
       }
       // 手机号码
       reportDetailDialogView.phoneText.text = GlobalController.Instance.UserProfile.szMobile;

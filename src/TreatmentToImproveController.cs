@@ -31,7 +31,6 @@ public class TreatmentToImproveController
     public void OnTreatmentEnhance()
     {
         GlobalController.Instance.OnClickButton();
-        // All four menu handlers load the same dialog path into mainContent.
         Tool.LoadDialog("TreatmentToImprove/TreatmentToImprove", treatmentToImproveView.mainContent);
     }
     
@@ -41,7 +40,7 @@ public class TreatmentToImproveController
     public void OnFAQ()
     {
         GlobalController.Instance.OnClickButton();
-        Tool.LoadDialog("TreatmentToImprove/TreatmentToImprove", treatmentToImproveView.mainContent);
+        Tool.LoadDialog("FAQ/FAQDialog 1", treatmentToImproveView.mainContent);
     }
     
     /// <summary>
@@ -50,7 +49,7 @@ public class TreatmentToImproveController
     public void OnInstructions()
     {
         GlobalController.Instance.OnClickButton();
-        Tool.LoadDialog("TreatmentToImprove/TreatmentToImprove", treatmentToImproveView.mainContent);
+        Tool.LoadDialog("Instructions/InstructionsDialog 1", treatmentToImproveView.mainContent);
     }
     
     /// <summary>
@@ -59,7 +58,7 @@ public class TreatmentToImproveController
     public void OnCopyright()
     {
         GlobalController.Instance.OnClickButton();
-        Tool.LoadDialog("TreatmentToImprove/TreatmentToImprove", treatmentToImproveView.mainContent);
+        Tool.LoadDialog("Copyright/CopyrightDialog 1", treatmentToImproveView.mainContent);
     }
     
     //关闭对话框点击
@@ -73,11 +72,9 @@ public class TreatmentToImproveController
     private void InitButtonClick()
     {
         treatmentToImproveView.closeButton.onClick.AddListener(OnClose);
-        // Each listener ignores the bool, so unchecking a toggle also switches to that toggle's
-        // page. The final page depends on which event fires last.
-        treatmentToImproveView.VisionImproveToggle.onValueChanged.AddListener((_) => OnToggleValueChanged(ImproveContentType.VisionImprove));
-        treatmentToImproveView.BlendImproveToggle.onValueChanged.AddListener((_) => OnToggleValueChanged(ImproveContentType.BlendImprove));
-        treatmentToImproveView.StereopsisImproveToggle.onValueChanged.AddListener((_) => OnToggleValueChanged(ImproveContentType.StereopsisImprove));
+        treatmentToImproveView.VisionImproveToggle.onValueChanged.AddListener(isOn => { if (isOn) OnToggleValueChanged(ImproveContentType.VisionImprove); });
+        treatmentToImproveView.BlendImproveToggle.onValueChanged.AddListener(isOn => { if (isOn) OnToggleValueChanged(ImproveContentType.BlendImprove); });
+        treatmentToImproveView.StereopsisImproveToggle.onValueChanged.AddListener(isOn => { if (isOn) OnToggleValueChanged(ImproveContentType.StereopsisImprove); });
     }
 
     private Dictionary<Enum, GameObject> contentObjects = new Dictionary<Enum, GameObject>();

@@ -2,7 +2,7 @@ using Newtonsoft.Json;
 using UnityEngine;
 
 /// <summary>
-/// Server address and hot-fix URL, read once from Resources/Config/VersionConfig.json.
+/// Server address, hot-fix URL and the hot-fix DLL's SHA-256, read once from Resources/Config/VersionConfig.json.
 /// </summary>
 public class VersionConfig
 {
@@ -11,6 +11,7 @@ public class VersionConfig
     public string Host { get; set; }
     public int Port { get; set; }
     public string HotFixUrl { get; set; }
+    public string HotFixSha256 { get; set; }
 
     public static VersionConfig Config
     {

@@ -1,6 +1,7 @@
 using Scripts.Entity;
 using Scripts.Home.Recharge;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using XCharts;
 
@@ -124,10 +125,9 @@ public class VisionImproveController
                         visionImproveView.LineChart.AddXAxisData((10 * curPage - 10 + i + 1).ToString() + "次");
                     }
                     Debug.Log(visionImproveView.LineChart.series.GetCurrData(0, 1));
-                    // float.Parse throws on a non-numeric degree string, and it uses the current
-                    // culture's decimal separator.
-                    visionImproveView.LineChart.AddData(0, float.Parse(VisionImproves[0].leftdegree));
-                    visionImproveView.LineChart.AddData(1, float.Parse(VisionImproves[0].rightdegree));
+                    // float.Parse throws on a non-numeric degree string.
+                    visionImproveView.LineChart.AddData(0, float.Parse(VisionImproves[0].leftdegree, CultureInfo.InvariantCulture));
+                    visionImproveView.LineChart.AddData(1, float.Parse(VisionImproves[0].rightdegree, CultureInfo.InvariantCulture));
                     // The creation time is stored as an extra value on the left-eye point of index
                     // i.
                     visionImproveView.LineChart.series.list[0].data[i].data.Add((float)VisionImproves[0].creattime);
@@ -145,8 +145,8 @@ public class VisionImproveController
                 {
                     visionImproveView.LineChart.AddXAxisData((10 * curPage - 10 + i + 1).ToString() + "次");
                 }
-                visionImproveView.LineChart.AddData(0, float.Parse(VisionImproves[i].leftdegree));
-                visionImproveView.LineChart.AddData(1, float.Parse(VisionImproves[i].rightdegree));
+                visionImproveView.LineChart.AddData(0, float.Parse(VisionImproves[i].leftdegree, CultureInfo.InvariantCulture));
+                visionImproveView.LineChart.AddData(1, float.Parse(VisionImproves[i].rightdegree, CultureInfo.InvariantCulture));
                 visionImproveView.LineChart.series.list[0].data[i].data.Add((float)(VisionImproves[i].creattime));
             }
             return;

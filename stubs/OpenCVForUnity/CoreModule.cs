@@ -52,12 +52,13 @@ namespace OpenCVForUnity.CoreModule
             return new ArraySegment<double>(data, (row * nCols + col) * cn, cn).ToArray();
         }
 
-        public Mat clone()
+        public void copyTo(Mat m)
         {
-            var m = new Mat(nRows, nCols, nType);
+            m.Create(nRows, nCols, nType);
             Array.Copy(data, m.data, data.Length);
-            return m;
         }
+
+        public void Dispose() { data = null; }
 
         internal static double Saturate(double v, int depth)
         {

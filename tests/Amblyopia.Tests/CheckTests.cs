@@ -248,6 +248,14 @@ namespace Amblyopia.Tests
             Assert.Null(Game.Find(Dev + "ConfirmButton"));
             Game.Find(Dev.TrimEnd('/')).transform.Find("ConfirmButton").GetComponent<Button>().onClick.Invoke();
             Assert.Equal(2u, NormalCheckController.Instance.checkCount);
+
+            // An arrow key stops the following for that showing only.
+            Press(KeyCode.RightArrow);
+            Assert.False(NormalCheckController.Instance.MouseMove);
+            Press(KeyCode.Return, 3);
+            Game.Click(Dev + "StepTwoDialog/DialogContent/ResultContent/FinishButton");
+            Game.Click(Content + "SpatialFrequencyButton");
+            Assert.True(NormalCheckController.Instance.MouseMove);
         }
 
         [Fact]

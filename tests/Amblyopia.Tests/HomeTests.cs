@@ -281,7 +281,7 @@ namespace Amblyopia.Tests
                 Console.SetOut(console);
             }
             string url = output.ToString().Split('\n').Single(line => line.StartsWith("OpenURL ")).Trim().Substring("OpenURL ".Length);
-            const string shop = "http://www.shop-portal.example/shop/login.do?uid=";
+            const string shop = "https://www.shop-portal.example/shop/login.do?uid=";
             Assert.StartsWith(shop, url);
             byte[] bytes = url.Substring(shop.Length).Split(',').Select(b => (byte)sbyte.Parse(b)).ToArray();
             using DES des = DES.Create();

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using Newtonsoft.Json.Linq;
@@ -220,12 +221,25 @@ namespace Amblyopia.Tests
         public void HotFixFromTheSettingIsLoadedStartedAndGetsThePlanType()
         {
             string url = VersionConfig.Config.HotFixUrl;
+            var errors = new List<string>();
+            LogCallback log = (condition, stack, type) => { if (type == LogType.Error) errors.Add(condition); };
+            Application.logMessageReceived += log;
             VersionConfig.Config.HotFixUrl = new Uri(AppContext.BaseDirectory).AbsoluteUri;
             try
             {
+                // A DLL other than the one the setting names (here: none named) is not run.
+                Game.Start("10450");
+                Assert.Equal(new[] { "热更DLL校验失败" }, errors);
+                Assert.Null(Game.Find("HotFix"));
+                VersionConfig.Config.HotFixSha256 = Convert.ToHexString(System.Security.Cryptography.SHA256.HashData(File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "StreamingAssets", "HotFix.dll"))));
                 Game.Start("10450");
             }
-            finally { VersionConfig.Config.HotFixUrl = url; }
+            finally
+            {
+                Application.logMessageReceived -= log;
+                VersionConfig.Config.HotFixUrl = url;
+                VersionConfig.Config.HotFixSha256 = "";
+            }
             var domain = (ILRuntime.Runtime.Enviorment.AppDomain)typeof(StartWithILRuntime).GetField("appdomain", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(StartWithILRuntime.Instance);
             Assert.IsType<MonoBehaviourAdapter>(domain.CrossBindingAdaptors[typeof(MonoBehaviour)]);
             Assert.IsType<Vector3Binder>(domain.ValueTypeBinders[typeof(Vector3)]);
@@ -252,7 +266,7 @@ namespace Amblyopia.Tests
             }
             finally { Application.logMessageReceived -= log; }
             Assert.Equal(2, errors.Count(e => e == "Cannot connect to destination host"));
-            Assert.Contains(errors, e => e.StartsWith("加载热更DLL失败"));
+            Assert.Contains("热更DLL校验失败", errors);
             StartWithILRuntime.Instance.OnGameCheck(1);
             Assert.Null(Game.Find("HotFix"));
         }

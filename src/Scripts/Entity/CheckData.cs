@@ -130,7 +130,7 @@ namespace Scripts.Entity
         /// RealyHorizontal and RealyVertical are not included. A null string prints as nothing
         /// because string.Format writes a null argument as empty.
         /// </summary>
-        public string ToString()
+        public override string ToString()
         {
             string str = string.Format("userid：{0}", userid) + string.Format(",simult：{0}", simult) + string.Format(",divide：{0}", divide)
                 + string.Format(",fucou：{0}", fucou) + string.Format(",stere：{0}", stere) + string.Format(",horizontal：{0}", horizontal)

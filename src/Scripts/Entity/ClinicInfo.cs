@@ -219,9 +219,9 @@ namespace Scripts.Entity
         /// and nystagmus values. The binocular scores from tongshishi through stere are left out.
         /// Null strings concatenate as empty text.
         /// </summary>
-        public string ToString()
+        public override string ToString()
         {
-            return "userid:" + userid + ", doctorid:" + doctorid + ", redress_sight_lefteye:" + redress_sight_lefteye + ", redress_sight_righteye:" + redress_sight_righteye + ", lquguang:" + lquguang + ", lDc:" + lDc + ", lDs:" + lDs + ", rquguang:" + rquguang + ", rDc:" + rDc + ", rDs:" + rDs + ", lNorml:" + lNorml + ", rNorml:" + rNorml + ", resion:" + resion + ", eyetypeid:" +eyetypeid +"ucva_righteye:" + ucva_righteye + "ucva_lefteye:" + ucva_lefteye + "nystagmus:" + nystagmus;
+            return "userid:" + userid + ", doctorid:" + doctorid + ", redress_sight_lefteye:" + redress_sight_lefteye + ", redress_sight_righteye:" + redress_sight_righteye + ", lquguang:" + lquguang + ", lDc:" + lDc + ", lDs:" + lDs + ", rquguang:" + rquguang + ", rDc:" + rDc + ", rDs:" + rDs + ", lNorml:" + lNorml + ", rNorml:" + rNorml + ", resion:" + resion + ", eyetypeid:" +eyetypeid + ", ucva_righteye:" + ucva_righteye + ", ucva_lefteye:" + ucva_lefteye + ", nystagmus:" + nystagmus;
         }
     }
 }

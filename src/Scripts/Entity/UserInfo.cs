@@ -132,7 +132,7 @@ namespace Scripts.Entity
         /// Includes contact details and over_count once, but leaves out integral. Null strings
         /// print as empty text.
         /// </summary>
-        public string ToString()
+        public override string ToString()
         {
             return "faceid:" + faceid + ", doctorid:" + doctorid + ", has_recharge:" + has_recharge + ", has_consume:" + has_consume + ", over_count:" + over_count + ", gift_count:" + gift_count + ", szAddress:" + szAddress + ", szName:" + szName + ", szPriove:" + szPriove
                 + ", szBirthdayDate:" + szBirthdayDate + ", szCity:" + szCity + ", szMobile:" + szMobile + ", szSex:" + szSex + ", userid:" + userid;
