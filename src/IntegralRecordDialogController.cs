@@ -40,7 +40,6 @@ public class IntegralRecordDialogController
         this.integralRecordItem = Resources.Load<GameObject>("Prefabs/Account/IntegralRecordItem");
         this.curPage = 1;
         this.CountNum = 0;
-        this.lastOperateFlag = OperateFlag.Previous;
         this.InitButtonClick();
     }
 
