@@ -12,8 +12,8 @@ public static class GaborUtils
         float sigma_y = sigma / gamma; //短轴 σy的数值决定椭圆的扁率,计算公式sigma_y = sigma/ratio,其中ratio一般取0.3-0.5
         float nstds = 3; //窗口大小
         int xmin, xmax, ymin, ymax;
-        float c = Mathf.Cos((float)theta);
-        float s = Mathf.Sin((float)theta);
+        float c = Mathf.Cos(theta);
+        float s = Mathf.Sin(theta);
         if (ksize.width > 0)
         {
             xmax = (int)(ksize.width / 2);
@@ -81,8 +81,7 @@ public static class GaborUtils
     public static void GetTexture2DFromMat(Image image,Size ksize, double sigma, double theta, double lambd, double gamma, double psi, int ktype = CvType.CV_32F)
     {
         var texture = GetTexture2DFromMat(ksize, sigma, theta, lambd, gamma, psi, ktype);
-        Sprite sprinte1 = Sprite.Create(texture, new Rect(0.0f, 0.0f, texture.width, texture.height), Vector2.zero);
-        image.sprite = sprinte1;
+        image.sprite = Sprite.Create(texture, new Rect(0.0f, 0.0f, texture.width, texture.height), Vector2.zero);
         if (image.material != null)
         {
             image.material.SetTexture("_MainTex", texture);

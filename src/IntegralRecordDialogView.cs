@@ -56,7 +56,7 @@ public class IntegralRecordDialogView : DialogBaseView
     // Get specific prefab.
     public GameObject GetInstance(GameObject gameObject)
     {
-        return Instantiate(gameObject) as GameObject;
+        return Instantiate(gameObject);
     }
 
     /// <summary>

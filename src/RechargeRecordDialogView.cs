@@ -55,7 +55,7 @@ public class RechargeRecordDialogView : DialogBaseView
     // Get specific prefab.
     public GameObject GetInstance(GameObject gameObject)
     {
-        return Instantiate(gameObject) as GameObject;
+        return Instantiate(gameObject);
     }
 
     /// <summary>

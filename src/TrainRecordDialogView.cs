@@ -51,6 +51,6 @@ public class TrainRecordDialogView : DialogBaseView
 
     public GameObject GetInstance(GameObject gameObject)
     {
-        return Instantiate(gameObject) as GameObject;
+        return Instantiate(gameObject);
     }
 }

@@ -37,7 +37,7 @@ public class TrainRecordGameItemView : BaseView
 
     public GameObject GetInstance(GameObject gameObject)
     {
-        return Instantiate(gameObject) as GameObject;
+        return Instantiate(gameObject);
     }
 
     /// <summary>

@@ -41,7 +41,7 @@ public class TrainRecordItemView : BaseView
 
     public GameObject GetInstance(GameObject gameObject)
     {
-        return Instantiate(gameObject) as GameObject;
+        return Instantiate(gameObject);
     }
 
     private void OnEnable()

@@ -37,6 +37,6 @@ public class TrainRecordTypeItemView : BaseView
 
     public GameObject GetInstance(GameObject gameObject)
     {
-        return Instantiate(gameObject) as GameObject;
+        return Instantiate(gameObject);
     }
 }

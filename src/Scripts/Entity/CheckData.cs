@@ -132,10 +132,9 @@ namespace Scripts.Entity
         /// </summary>
         public override string ToString()
         {
-            string str = string.Format("userid：{0}", userid) + string.Format(",simult：{0}", simult) + string.Format(",divide：{0}", divide)
+            return string.Format("userid：{0}", userid) + string.Format(",simult：{0}", simult) + string.Format(",divide：{0}", divide)
                 + string.Format(",fucou：{0}", fucou) + string.Format(",stere：{0}", stere) + string.Format(",horizontal：{0}", horizontal)
                 + string.Format(",vertical：{0}", vertical) + string.Format(",lefteyedegree：{0}", lefteyedegree) + string.Format(",righteyedegree：{0}", righteyedegree);
-            return str;
         }
     }
 }
