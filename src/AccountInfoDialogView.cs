@@ -69,10 +69,10 @@ public class AccountInfoDialogView : DialogBaseView
         // Scales the dialog uniformly by the tighter ratio to a 1920x1080 design; e.g. a 1280x1080
         // canvas gives min(0.667, 1) = 0.667.
         Vector2 canvasSize = GameObject.Find("Canvas").GetComponent<RectTransform>().sizeDelta;
-        float width = canvasSize.x / 1920;
-        float height = canvasSize.y / 1080;
-        float min = Mathf.Min(width, height);
-        this.transform.Find("Dialog/ScaleLayer").GetComponent<RectTransform>().localScale = new Vector3(min, min, min);
+        float scaleX = canvasSize.x / 1920;
+        float scaleY = canvasSize.y / 1080;
+        float scale = Mathf.Min(scaleX, scaleY);
+        this.transform.Find("Dialog/ScaleLayer").GetComponent<RectTransform>().localScale = new Vector3(scale, scale, scale);
     }
 
     /// <summary>

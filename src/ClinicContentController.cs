@@ -348,17 +348,17 @@ public class ClinicContentController
         clinicContentView.editButton.onClick.AddListener(OnEditClinicInfo);
         // A new EventTrigger is added on each call, so InitWithView must run only once for each
         // view, or the press scaling would fire several times.
-        EventTrigger eventTrigger_down = clinicContentView.pulldownButton.gameObject.AddComponent<EventTrigger>();
+        EventTrigger eventTrigger = clinicContentView.pulldownButton.gameObject.AddComponent<EventTrigger>();
         UnityEngine.Events.UnityAction<BaseEventData> downCallBack = new UnityEngine.Events.UnityAction<BaseEventData>(OnPointDownPulldown);
         EventTrigger.Entry entry_down = new EventTrigger.Entry();
         entry_down.eventID = EventTriggerType.PointerDown;
         entry_down.callback.AddListener(downCallBack);
-        eventTrigger_down.triggers.Add(entry_down);
+        eventTrigger.triggers.Add(entry_down);
         UnityEngine.Events.UnityAction<BaseEventData> upCallBack = new UnityEngine.Events.UnityAction<BaseEventData>(OnPoinUpPulldown);
         EventTrigger.Entry entry_up = new EventTrigger.Entry();
         entry_up.eventID = EventTriggerType.PointerUp;
         entry_up.callback.AddListener(upCallBack);
-        eventTrigger_down.triggers.Add(entry_up);
+        eventTrigger.triggers.Add(entry_up);
 
         // The hint is set only when the view is bound, so later changes to the user state are not
         // shown until InitWithView runs again.

@@ -27,7 +27,7 @@ public class DailyTaskController
     public void InitWithView(BaseView view)
     {
         this.dailyTaskView = view as DailyTaskView;
-        // 炏入ListItem的预制体
+        // 载入ListItem的预制体
         this.taskListItemPrefab = Resources.Load<GameObject>("Prefabs/DailyTask/TaskItemTemplate");
 
         this.InitButtonClick();
@@ -134,11 +134,11 @@ public class DailyTaskController
             // always both eyes; other types get no description.
             switch (HomeController.Instance.UserTrains[i].typeid)
             {
-                case 1:
-                case 2:
-                case 22:
-                case 23:
-                case 24:
+                case (uint)GameConfig.TrainType.TOP_DOWN:
+                case (uint)GameConfig.TrainType.LEFT_RIGHT:
+                case (uint)GameConfig.TrainType.NumbersLand:
+                case (uint)GameConfig.TrainType.VEP:
+                case (uint)GameConfig.TrainType.VEP2:
                     if (HomeController.Instance.UserTrains[i].directeye == 0)
                         description = "左眼" + timestr + "分钟(请遮盖右眼)";
                     else if (HomeController.Instance.UserTrains[i].directeye == 1)
@@ -146,7 +146,7 @@ public class DailyTaskController
                     else if (HomeController.Instance.UserTrains[i].directeye == 2)
                         description = "双眼" + timestr + "分钟";
                     break;
-                case 3:
+                case (uint)GameConfig.TrainType.GYRATION:
                     if (HomeController.Instance.UserTrains[i].directeye == 0)
                         description = "左眼被抑制" + timestr + "分钟(请戴上红蓝眼镜)";
                     else if (HomeController.Instance.UserTrains[i].directeye == 1)
@@ -154,7 +154,7 @@ public class DailyTaskController
                     else if (HomeController.Instance.UserTrains[i].directeye == 2)
                         description = "双眼" + timestr + "分钟(请戴上红蓝眼镜)";
                     break;
-                case 4:
+                case (uint)GameConfig.TrainType.Fuse:
                     if (HomeController.Instance.UserTrains[i].directeye == 0)
                         description = "分开" + timestr + "分钟(请戴上红蓝眼镜)";
                     else if (HomeController.Instance.UserTrains[i].directeye == 1)
@@ -162,7 +162,7 @@ public class DailyTaskController
                     else if (HomeController.Instance.UserTrains[i].directeye == 2)
                         description = "双眼" + timestr + "分钟(请戴上红蓝眼镜)";
                     break;
-                case 5:
+                case (uint)GameConfig.TrainType.MAZE:
                     description = "双眼" + timestr + "分钟(请戴上红蓝眼镜)";
                     break;
             }
@@ -243,10 +243,10 @@ public class DailyTaskController
     }
 
     // 询问主页游戏执行时中止训练
-    private void OnGameCheck(string type)
+    private void OnGameCheck(string gameStartInfo)
     {
         GlobalController.Instance.isDetection = false;
-        string[] arr = type.Split(',');
+        string[] arr = gameStartInfo.Split(',');
         // int.Parse throws if the packed string does not hold two numbers.
         GlobalController.Instance.TargetTypeId = int.Parse(arr[0]);
         GlobalController.Instance.TargetDirId = int.Parse(arr[1]);

@@ -206,15 +206,15 @@ public class NormalCheckController
         float xAvg = 0;
         float yAvg = 0;
 
-        string tempX = "0";
-        string tempY = "0";
+        string xLabel = "0";
+        string yLabel = "0";
 
         for (int i = 0; i < normalList.Count; i++)
         {
             // The sign picks the label: on x, positive is BI and negative is BO; on y, positive is
             // L/R and negative is R/L. Only the magnitude is shown after the label.
-            tempX = normalList[i].x == 0 ? "0" : normalList[i].x > 0 ? "BI" : "BO";
-            tempY = normalList[i].y == 0 ? "0" : normalList[i].y > 0 ? "L/R" : "R/L";
+            xLabel = normalList[i].x == 0 ? "0" : normalList[i].x > 0 ? "BI" : "BO";
+            yLabel = normalList[i].y == 0 ? "0" : normalList[i].y > 0 ? "L/R" : "R/L";
 
             if (Math.Abs(normalList[i].x) > 10)
             {
@@ -238,33 +238,33 @@ public class NormalCheckController
             {
                 case 0: //中间
                     normalCheckView.middleCenterHorizontalText.text =
-                        tempX == "0" ? tempX : tempX + " " + Math.Abs(normalList[i].x).ToString("f2");
+                        xLabel == "0" ? xLabel : xLabel + " " + Math.Abs(normalList[i].x).ToString("f2");
                     normalCheckView.middleCenterVerticalText.text =
-                        tempY == "0" ? tempY : tempY + " " + Math.Abs(normalList[i].y).ToString("f2");
+                        yLabel == "0" ? yLabel : yLabel + " " + Math.Abs(normalList[i].y).ToString("f2");
                     break;
                 case 1: //左上
                     normalCheckView.leftTopHorizontalText.text =
-                        tempX == "0" ? tempX : tempX + " " + Math.Abs(normalList[i].x).ToString("f2");
+                        xLabel == "0" ? xLabel : xLabel + " " + Math.Abs(normalList[i].x).ToString("f2");
                     normalCheckView.leftTopVerticalText.text =
-                        tempY == "0" ? tempY : tempY + " " + Math.Abs(normalList[i].y).ToString("f2");
+                        yLabel == "0" ? yLabel : yLabel + " " + Math.Abs(normalList[i].y).ToString("f2");
                     break;
                 case 2: //左下
                     normalCheckView.leftBottomHorizontalText.text =
-                        tempX == "0" ? tempX : tempX + " " + Math.Abs(normalList[i].x).ToString("f2");
+                        xLabel == "0" ? xLabel : xLabel + " " + Math.Abs(normalList[i].x).ToString("f2");
                     normalCheckView.leftBottomVerticalText.text =
-                        tempY == "0" ? tempY : tempY + " " + Math.Abs(normalList[i].y).ToString("f2");
+                        yLabel == "0" ? yLabel : yLabel + " " + Math.Abs(normalList[i].y).ToString("f2");
                     break;
                 case 3: //右上
                     normalCheckView.rightTopHorizontalText.text =
-                        tempX == "0" ? tempX : tempX + " " + Math.Abs(normalList[i].x).ToString("f2");
+                        xLabel == "0" ? xLabel : xLabel + " " + Math.Abs(normalList[i].x).ToString("f2");
                     normalCheckView.rightTopVerticalText.text =
-                        tempY == "0" ? tempY : tempY + " " + Math.Abs(normalList[i].y).ToString("f2");
+                        yLabel == "0" ? yLabel : yLabel + " " + Math.Abs(normalList[i].y).ToString("f2");
                     break;
                 case 4: //右下
                     normalCheckView.rightBottomHorizontalText.text =
-                        tempX == "0" ? tempX : tempX + " " + Math.Abs(normalList[i].x).ToString("f2");
+                        xLabel == "0" ? xLabel : xLabel + " " + Math.Abs(normalList[i].x).ToString("f2");
                     normalCheckView.rightBottomVerticalText.text =
-                        tempY == "0" ? tempY : tempY + " " + Math.Abs(normalList[i].y).ToString("f2");
+                        yLabel == "0" ? yLabel : yLabel + " " + Math.Abs(normalList[i].y).ToString("f2");
                     break;
             }
         }
@@ -287,9 +287,9 @@ public class NormalCheckController
         }
         else if (!float.IsNaN(xAvg))
         {
-            tempX = xAvg == 0 ? "0" : xAvg > 0 ? "BI" : "BO";
+            xLabel = xAvg == 0 ? "0" : xAvg > 0 ? "BI" : "BO";
             normalCheckView.avgHorizontalText.text =
-                tempX == "0" ? tempX : tempX + " " + Math.Abs(xAvg).ToString("f2");
+                xLabel == "0" ? xLabel : xLabel + " " + Math.Abs(xAvg).ToString("f2");
             CheckDialogController.Instance.checkData.horizontal = xAvg.ToString("f2");
         }
         else
@@ -305,9 +305,9 @@ public class NormalCheckController
         }
         else if (!float.IsNaN(yAvg))
         {
-            tempY = yAvg == 0 ? "0" : yAvg > 0 ? "L/R" : "R/L";
+            yLabel = yAvg == 0 ? "0" : yAvg > 0 ? "L/R" : "R/L";
             normalCheckView.avgVerticalText.text =
-                tempY == "0" ? tempY : tempY + " " + Math.Abs(yAvg).ToString("f2");
+                yLabel == "0" ? yLabel : yLabel + " " + Math.Abs(yAvg).ToString("f2");
             CheckDialogController.Instance.checkData.vertical = yAvg.ToString("f2");
         }
         else

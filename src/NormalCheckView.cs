@@ -135,10 +135,10 @@ public class NormalCheckView : BaseView
     /// </summary>
     private void Resize()
     {
-        Vector2 design = GameObject.Find("Canvas").GetComponent<RectTransform>().sizeDelta;
-        float scaleFactor1 = design.x / 1920;
-        float scaleFactor2 = design.y / 1080;
-        float scaleFactor = Mathf.Min(scaleFactor1, scaleFactor2);
+        Vector2 canvasSize = GameObject.Find("Canvas").GetComponent<RectTransform>().sizeDelta;
+        float scaleX = canvasSize.x / 1920;
+        float scaleY = canvasSize.y / 1080;
+        float scaleFactor = Mathf.Min(scaleX, scaleY);
 
         tipDialogGameObject.transform.Find("Dialog/ScaleLayer").GetComponent<RectTransform>().localScale =
             new Vector3(scaleFactor, scaleFactor, scaleFactor);

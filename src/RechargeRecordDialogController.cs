@@ -66,17 +66,17 @@ public class RechargeRecordDialogController
             rechargeRecordDialogView.rechargeRecordContentNode.DetachChildren();
             for (int i = 0; i < RechargeRecordList.Count; i++)
             {
-                var rechargeUserItem = rechargeRecordDialogView.GetInstance(rechargeRecordItem).transform;
-                rechargeUserItem.SetParent(rechargeRecordDialogView.rechargeRecordContentNode);
+                var recordRow = rechargeRecordDialogView.GetInstance(rechargeRecordItem).transform;
+                recordRow.SetParent(rechargeRecordDialogView.rechargeRecordContentNode);
 
-                rechargeUserItem.Find("RecordIDText").GetComponent<UnityEngine.UI.Text>().text = RechargeRecordList[i].ordercode;
-                rechargeUserItem.Find("NameText").GetComponent<UnityEngine.UI.Text>().text = RechargeRecordList[i].ctype;
-                rechargeUserItem.Find("AmountText").GetComponent<UnityEngine.UI.Text>().text = RechargeRecordList[i].count;
-                rechargeUserItem.Find("PriceText").GetComponent<UnityEngine.UI.Text>().text = RechargeRecordList[i].price;
-                rechargeUserItem.Find("DateText").GetComponent<UnityEngine.UI.Text>().text = Tool.GetDateTimeWithSeconds(RechargeRecordList[i].crtime).ToString("yyyy-MM-dd HH:mm:ss");
+                recordRow.Find("RecordIDText").GetComponent<UnityEngine.UI.Text>().text = RechargeRecordList[i].ordercode;
+                recordRow.Find("NameText").GetComponent<UnityEngine.UI.Text>().text = RechargeRecordList[i].ctype;
+                recordRow.Find("AmountText").GetComponent<UnityEngine.UI.Text>().text = RechargeRecordList[i].count;
+                recordRow.Find("PriceText").GetComponent<UnityEngine.UI.Text>().text = RechargeRecordList[i].price;
+                recordRow.Find("DateText").GetComponent<UnityEngine.UI.Text>().text = Tool.GetDateTimeWithSeconds(RechargeRecordList[i].crtime).ToString("yyyy-MM-dd HH:mm:ss");
 
-                rechargeUserItem.localPosition = new Vector3(0, 0, 0);
-                rechargeUserItem.localScale = new Vector3(1, 1, 1);
+                recordRow.localPosition = new Vector3(0, 0, 0);
+                recordRow.localScale = new Vector3(1, 1, 1);
             }
         }
         else

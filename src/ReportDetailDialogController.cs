@@ -138,51 +138,51 @@ public class ReportDetailDialogController
         }
         // 弱视病因：
         string resion = "";
-        int resionIndex = 0;
+        int resionCount = 0;
         // The causes are a comma-separated list of codes 1–4. Empty entries, such as the one
         // produced by a trailing comma, are skipped. Codes outside 1–4 add nothing, and a
         // non-numeric entry makes int.Parse throw.
-        string[] strResion = examData.resion.Split(',');
-        for (int i = 0; i < strResion.Length; i++)
+        string[] resionCodes = examData.resion.Split(',');
+        for (int i = 0; i < resionCodes.Length; i++)
         {
-          if (strResion[i] != null && strResion[i] != "")
+          if (resionCodes[i] != null && resionCodes[i] != "")
           {
-            int strI = int.Parse(strResion[i]);
-            if (!Double.IsNaN(strI))
+            int resionCode = int.Parse(resionCodes[i]);
+            if (!Double.IsNaN(resionCode))
             {
-              if (strI == 1)
+              if (resionCode == 1)
               {
-                if (resionIndex == 0)
+                if (resionCount == 0)
                   resion += "屈光不正";
                 else
                   resion += ";屈光不正";
-                // resionIndex counts the names already added, so every name after the first gets a
+                // resionCount counts the names already added, so every name after the first gets a
                 // ";" before it. For example, "1,4" gives "屈光不正;屈光参差".
-                resionIndex++;
+                resionCount++;
               }
-              else if (strI == 2)
+              else if (resionCode == 2)
               {
-                if (resionIndex == 0)
+                if (resionCount == 0)
                   resion += "斜视性弱视";
                 else
                   resion += ";斜视性弱视";
-                resionIndex++;
+                resionCount++;
               }
-              else if (strI == 3)
+              else if (resionCode == 3)
               {
-                if (resionIndex == 0)
+                if (resionCount == 0)
                   resion += "行觉剥夺性弱视(先天性白内障，先天性上睑下垂)";
                 else
                   resion += ";行觉剥夺性弱视(先天性白内障，先天性上睑下垂)";
-                resionIndex++;
+                resionCount++;
               }
-              else if (strI == 4)
+              else if (resionCode == 4)
               {
-                if (resionIndex == 0)
+                if (resionCount == 0)
                   resion += "屈光参差";
                 else
                   resion += ";屈光参差";
-                resionIndex++;
+                resionCount++;
               }
             }
           }
@@ -407,48 +407,48 @@ public class ReportDetailDialogController
       }
       // 弱视病因：
       string resion = "";
-      int resionIndex = 0;
+      int resionCount = 0;
       // Uses the same code list as the stored report, but read from the global clinic info instead
       // of the check data. An empty string gives an empty cause text.
-      string[] strResion = GlobalController.Instance.ClinicInfo.resion.Split(',');
-      for (int i = 0; i < strResion.Length; i++)
+      string[] resionCodes = GlobalController.Instance.ClinicInfo.resion.Split(',');
+      for (int i = 0; i < resionCodes.Length; i++)
       {
-        if (strResion[i] != null && strResion[i] != "")
+        if (resionCodes[i] != null && resionCodes[i] != "")
         {
-          int strI = int.Parse(strResion[i]);
-          if (!Double.IsNaN(strI))
+          int resionCode = int.Parse(resionCodes[i]);
+          if (!Double.IsNaN(resionCode))
           {
-            if (strI == 1)
+            if (resionCode == 1)
             {
-              if (resionIndex == 0)
+              if (resionCount == 0)
                 resion += "屈光不正";
               else
                 resion += ";屈光不正";
-              resionIndex++;
+              resionCount++;
             }
-            else if (strI == 2)
+            else if (resionCode == 2)
             {
-              if (resionIndex == 0)
+              if (resionCount == 0)
                 resion += "斜视性弱视";
               else
                 resion += ";斜视性弱视";
-              resionIndex++;
+              resionCount++;
             }
-            else if (strI == 3)
+            else if (resionCode == 3)
             {
-              if (resionIndex == 0)
+              if (resionCount == 0)
                 resion += "行觉剥夺性弱视(先天性白内障，先天性上睑下垂)";
               else
                 resion += ";行觉剥夺性弱视(先天性白内障，先天性上睑下垂)";
-              resionIndex++;
+              resionCount++;
             }
-            else if (strI == 4)
+            else if (resionCode == 4)
             {
-              if (resionIndex == 0)
+              if (resionCount == 0)
                 resion += "屈光参差";
               else
                 resion += ";屈光参差";
-              resionIndex++;
+              resionCount++;
             }
           }
         }

@@ -36,8 +36,8 @@ public class TrainRecordGameItemController
         string param = "";
         // Assumes the row sits two levels under a TrainRecordTypeItemView; another hierarchy makes
         // this null and throws.
-        var trainRecordItemViewParent = trainRecordGameItemView.transform.parent.parent.GetComponent<TrainRecordTypeItemView>();
-        uint type = trainRecordItemViewParent.TrainRecordTypeItemController.TrainRecordType.typeid;
+        var typeItemView = trainRecordGameItemView.transform.parent.parent.GetComponent<TrainRecordTypeItemView>();
+        uint type = typeItemView.TrainRecordTypeItemController.TrainRecordType.typeid;
         switch ( type )
         {
             case 1:// 斗鸡（浮动）

@@ -120,8 +120,8 @@ public class TrainRecordItemController
             var item = trainRecordItemView.GetInstance(prefab).transform;
             item.SetParent(trainRecordItemView.ChildrenContent);
             // Adding the component runs its Awake now, so its controller exists before SetData.
-            var data = item.gameObject.AddComponent<TrainRecordTypeItemView>();
-            data.TrainRecordTypeItemController.SetData(trainRecordTypes[i]);
+            var typeItemView = item.gameObject.AddComponent<TrainRecordTypeItemView>();
+            typeItemView.TrainRecordTypeItemController.SetData(trainRecordTypes[i]);
             item.localPosition = new Vector3(0, 0, 0);
             item.localScale = new Vector3(1, 1, 1);
         }

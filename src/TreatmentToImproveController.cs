@@ -120,9 +120,9 @@ public class TreatmentToImproveController
     /// </summary>
     public void HideAllContentObject()
     {
-        foreach (var component in contentObjects.Values)
+        foreach (var contentObject in contentObjects.Values)
         {
-            component.SetActive(false);
+            contentObject.SetActive(false);
         }
     }
 }

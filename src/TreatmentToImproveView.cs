@@ -69,11 +69,11 @@ public class TreatmentToImproveView : DialogBaseView
     {
         // Scales the dialog from a 1920x1080 reference to the actual canvas size, using the
         // smaller ratio so the dialog keeps its aspect and fits. For example, a 1280x1080 canvas
-        // gives x = 0.667 and y = 1.0, so the scale is 0.667.
-        Vector2 vector2 = GameObject.Find("Canvas").GetComponent<RectTransform>().sizeDelta;
-        float x = vector2.x / 1920;
-        float y = vector2.y / 1080;
-        float v = Mathf.Min(x, y);
-        transform.Find("Dialog/ScaleLayer").GetComponent<RectTransform>().localScale = new Vector3(v, v, v);
+        // gives scaleX = 0.667 and scaleY = 1.0, so the scale is 0.667.
+        Vector2 canvasSize = GameObject.Find("Canvas").GetComponent<RectTransform>().sizeDelta;
+        float scaleX = canvasSize.x / 1920;
+        float scaleY = canvasSize.y / 1080;
+        float scale = Mathf.Min(scaleX, scaleY);
+        transform.Find("Dialog/ScaleLayer").GetComponent<RectTransform>().localScale = new Vector3(scale, scale, scale);
     }
 }

@@ -120,8 +120,8 @@ namespace Scripts.Home.UserProfile
         /// <summary>
         /// 点击Dropdown
         /// </summary>
-        /// <param name="bed"></param>
-        private void OnClickDropdown(BaseEventData bed)
+        /// <param name="eventData"></param>
+        private void OnClickDropdown(BaseEventData eventData)
         {
             GlobalController.Instance.OnClickButton();
         }
