@@ -15,8 +15,8 @@ using System.Security.Cryptography;
 public class StartWithILRuntime : MonoBehaviour
 {
     static StartWithILRuntime instance;
-    MemoryStream fs;
-    MemoryStream p;
+    MemoryStream dllStream;
+    MemoryStream pdbStream;
     string dllPath;
     ILRuntime.Runtime.Enviorment.AppDomain appdomain;
 
@@ -54,11 +54,11 @@ public class StartWithILRuntime : MonoBehaviour
             UnityEngine.Debug.LogError("热更DLL校验失败");
             yield break;
         }
-        fs = new MemoryStream(dll);
-        p = new MemoryStream(pdb);
+        dllStream = new MemoryStream(dll);
+        pdbStream = new MemoryStream(pdb);
         try
         {
-            appdomain.LoadAssembly(fs, p, new PdbReaderProvider());
+            appdomain.LoadAssembly(dllStream, pdbStream, new PdbReaderProvider());
         }
         catch
         {
@@ -73,8 +73,8 @@ public class StartWithILRuntime : MonoBehaviour
 
     void OnDestroy()
     {
-        fs?.Close();
-        p?.Close();
+        dllStream?.Close();
+        pdbStream?.Close();
     }
 
     void InitializeILRuntime()

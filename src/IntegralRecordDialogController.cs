@@ -23,7 +23,7 @@ public class IntegralRecordDialogController
 
     private IntegralRecordDialogView integralRecordDialogView;
     private IntegralRecordDialogModel integralRecordDialogModel;
-    private GameObject integralRecordItem;
+    private GameObject integralRecordItemPrefab;
     public List<IntegralRecord> IntegralRecordList;
     public int CountNum=0;
 
@@ -37,7 +37,7 @@ public class IntegralRecordDialogController
         this.integralRecordDialogView = view as IntegralRecordDialogView;
         this.integralRecordDialogModel = IntegralRecordDialogModel.Instance;
         this.integralRecordDialogModel.Init();
-        this.integralRecordItem = Resources.Load<GameObject>("Prefabs/Account/IntegralRecordItem");
+        this.integralRecordItemPrefab = Resources.Load<GameObject>("Prefabs/Account/IntegralRecordItem");
         this.curPage = 1;
         this.CountNum = 0;
         this.InitButtonClick();
@@ -55,7 +55,7 @@ public class IntegralRecordDialogController
             this.integralRecordDialogView.rechargeRecordContentNode.DetachChildren();
             for (int i = 0; i < this.IntegralRecordList.Count; ++i)
             {
-                Transform integralRecordItem = this.integralRecordDialogView.GetInstance(this.integralRecordItem).transform;
+                Transform integralRecordItem = this.integralRecordDialogView.GetInstance(this.integralRecordItemPrefab).transform;
                 integralRecordItem.SetParent(this.integralRecordDialogView.rechargeRecordContentNode);
                 integralRecordItem.Find("TypeText").GetComponent<Text>().text = this.IntegralRecordList[i].type;
                 if (this.IntegralRecordList[i].integral != "")

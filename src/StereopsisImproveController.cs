@@ -80,7 +80,7 @@ public class StereopsisImproveController
         stereopsisImproveModel.SendLiTiShiList(curPage, 10);
     }
 
-    public void UpdateVisionImprove()
+    public void UpdateStereopsisImprove()
     {
         Debug.Log("init");
         // An empty or null result means the requested page had no rows.
@@ -222,7 +222,7 @@ public class StereopsisImproveController
         lastOperateFlag = OperateFlag.Next;
         
         GlobalController.Instance.ShowLoading("");
-        // curPage advances before the data arrives, and UpdateVisionImprove undoes this if the
+        // curPage advances before the data arrives, and UpdateStereopsisImprove undoes this if the
         // page is empty.
         stereopsisImproveModel.SendLiTiShiList(++curPage, 10);
     }

@@ -171,7 +171,7 @@ public class TrainRecordGameItemController
         trainRecordGameItemView.CompleteRateText.text = "";
     }
 
-    private string GerMinutesAndSeconds(uint seconds)
+    private string GetMinutesAndSeconds(uint seconds)
     {
         return (seconds / 60).ToString("00") + ":" + (seconds % 60).ToString("00");
     }

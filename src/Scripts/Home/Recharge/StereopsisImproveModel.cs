@@ -48,7 +48,7 @@ namespace Scripts.Home.Recharge
                     JObject page = JObject.Parse(data);
                     StereopsisImproveController.Instance.CountNum = (int)page["total"];
                     StereopsisImproveController.Instance.StereopsisImproves = page["list"].ToObject<List<StereopsisImprove>>();
-                    StereopsisImproveController.Instance.UpdateVisionImprove();
+                    StereopsisImproveController.Instance.UpdateStereopsisImprove();
                 }
             });
         }
